@@ -1,0 +1,44 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+public class Cookie : MonoBehaviour
+{
+
+	[SerializeField]
+	private List<Uni2DButton> buttons;
+
+	private Action yesevent;
+	private Action noevent;
+	private BaseGameManager manager;
+
+	public void Init (Action _yesevent, Action _noevent)
+	{
+		yesevent = _yesevent;
+		noevent = _noevent;
+	}
+
+	public void OnYes ()
+	{
+		PushButton (0, yesevent);
+	}
+
+	public void OnNo ()
+	{
+		PushButton (1, noevent);
+	}
+
+	/// <summary>
+	/// buttons needs two entries, yes at 0 and no at 1. A null entry skips scaling but still runs
+	/// the callback.
+	/// </summary>
+	void PushButton (int index, Action callback)
+	{
+		if (buttons [index] != null) {
+			buttons [index].Scaling ();
+		}
+
+		if (callback != null)
+			callback ();
+	}
+}
