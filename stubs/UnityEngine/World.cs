@@ -91,10 +91,12 @@ namespace UnityEngine
 				.SelectMany(r => r.Tree()).Where(g => g.activeInHierarchy)
 				.SelectMany(g => g.components).Where(c => type.IsInstanceOfType(c) && !c.destroyed);
 
+		/// <summary>Every loaded object, inactive ones too.</summary>
+		public static IEnumerable<GameObject> Objects =>
+			scenes.Append(DontDestroyScene).SelectMany(s => s.roots).ToList().SelectMany(r => r.Tree());
+
 		/// <summary>Finds a loaded object by name, inactive ones too.</summary>
-		public static GameObject Find(string name) =>
-			scenes.Append(DontDestroyScene).SelectMany(s => s.roots).ToList()
-				.SelectMany(r => r.Tree()).FirstOrDefault(g => g.name == name);
+		public static GameObject Find(string name) => Objects.FirstOrDefault(g => g.name == name);
 
 		/// <summary>One frame: pending loads, Starts, Updates, coroutines, then the clock moves on.</summary>
 		public static void Step()

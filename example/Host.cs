@@ -1,0 +1,164 @@
+// The host's part: it drives the engine stand-in as the engine would, from typed commands.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Example
+{
+	public class Host
+	{
+		/// <summary>Empties the world and the stores, registers the scenes and loads "Home".</summary>
+		public void Start()
+		{
+			World.Reset();
+			PlayerPrefs.DeleteAll();
+			ResetStatics();
+			Scenes.Register();
+			Load("Home");
+			Settle();
+		}
+
+		/// <summary>Like Start, but keeps what PlayerPrefs holds, as a new launch of the app does.</summary>
+		public void Relaunch()
+		{
+			World.Reset();
+			ResetStatics();
+			Load("Home");
+			Settle();
+		}
+
+		private static void ResetStatics()
+		{
+			CameraFade.IsFadeLock = false;
+			CameraFade.SetCameraActive(false);
+			Session.AllDelete();
+			Application.OpenedURLs.Clear();
+			ActTransmission.DataTransmission.Sent.Clear();
+		}
+
+		public string Execute(string line)
+		{
+			string[] words = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+			if (words[0] == "show") return Show();
+			HashSet<string> before = ActiveObjects();
+			string scenes = string.Join(",", World.LoadedScenes);
+			switch (words[0])
+			{
+				case "load": Load(words[1]); break;
+				case "call": Call(words[1], words.Skip(2).ToArray()); break;
+				case "tap": Tap(words[1]); break;
+				case "anim": Anim(words[1], words[2]); break;
+				case "wait": Wait(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture)); return Changes(before, scenes);
+				default: throw new ArgumentException("unknown command " + words[0]);
+			}
+			Settle();
+			return Changes(before, scenes);
+		}
+
+		/// <summary>Loads a scene as the code would: through the fade, with its lock.</summary>
+		public void Load(string scene)
+		{
+			SceneManager.LoadScene(scene);
+			World.Step();
+		}
+
+		/// <summary>Runs a public method of a component, as the button or event wired to it would.
+		/// A handler that takes a GameObject gets the named object; otherwise a first argument
+		/// that names an object picks the component on it; the rest are the method's arguments.</summary>
+		public object Call(string target, params string[] args)
+		{
+			string[] parts = target.Split('.');
+			MethodInfo method = null;
+			Component component = null;
+			foreach (Component c in Components(parts[0]))
+			{
+				method = c.GetType().GetMethods().FirstOrDefault(m => m.Name == parts[1]);
+				if (method != null) { component = c; break; }
+			}
+			if (method == null) throw new ArgumentException("no " + target + " in the loaded scenes");
+			ParameterInfo[] ps = method.GetParameters();
+			var values = new List<object>();
+			if (ps.Length == 1 && ps[0].ParameterType == typeof(GameObject))
+			{
+				GameObject obj = Find(args[0]);
+				for (Transform t = obj.transform; t != null; t = t.parent)
+					if (t.GetComponent(component.GetType()) is Component owner) { component = owner; break; }
+				values.Add(obj);
+			}
+			else
+			{
+				if (args.Length > ps.Count(p => !p.IsOptional) && args.Length > 0 && Find(args[0]) is GameObject holder && holder.GetComponent(component.GetType()) is Component own)
+				{
+					component = own;
+					args = args.Skip(1).ToArray();
+				}
+				for (int i = 0; i < ps.Length; i++)
+					values.Add(i < args.Length ? Convert.ChangeType(args[i], ps[i].ParameterType, System.Globalization.CultureInfo.InvariantCulture) : ps[i].DefaultValue);
+			}
+			object result = method.Invoke(component, values.ToArray());
+			if (result is System.Collections.IEnumerator e && component is MonoBehaviour mb) mb.StartCoroutine(e);
+			return result;
+		}
+
+		/// <summary>A touch on the object: down this frame, up the next.</summary>
+		public void Tap(string name)
+		{
+			Vector3 p = Find(name).transform.position;
+			Input.SetTouch(p, TouchPhase.Began);
+			World.Step();
+			Input.SetTouch(p, TouchPhase.Ended);
+			World.Step();
+		}
+
+		public void Anim(string name, string method) => World.AnimationEvent(Find(name), method);
+
+		public void Wait(float seconds) => World.Wait(seconds);
+
+		/// <summary>Steps frames until no fade has run for half a second (ten seconds at most).</summary>
+		public void Settle()
+		{
+			float end = World.Time + 10f, calm = World.Time + 0.5f;
+			while (World.Time < calm && World.Time < end)
+			{
+				World.Step();
+				if (CameraFade.IsActive) calm = World.Time + 0.5f;
+			}
+		}
+
+		public GameObject Find(string name) => World.Find(name) ?? throw new ArgumentException("no object " + name);
+
+		public T Get<T>(string name = null) where T : Component =>
+			name == null ? (T)Components(typeof(T).Name).FirstOrDefault() : Find(name).GetComponent<T>();
+
+		private static IEnumerable<Component> Components(string typename) =>
+			World.Objects.SelectMany(g => g.GetComponents<Component>())
+				.Where(c => c.GetType().Name == typename)
+				.OrderBy(c => c.gameObject.activeInHierarchy ? 0 : 1);
+
+		private static HashSet<string> ActiveObjects() =>
+			new HashSet<string>(World.FindObjectsOfType(typeof(Transform)).Select(t => ((Transform)t).name));
+
+		private string Changes(HashSet<string> before, string scenes)
+		{
+			var lines = new List<string>();
+			string now = string.Join(",", World.LoadedScenes);
+			if (now != scenes) lines.Add("scenes: " + now);
+			HashSet<string> after = ActiveObjects();
+			string shown = string.Join(" ", after.Except(before)), hidden = string.Join(" ", before.Except(after));
+			if (now == scenes && shown != "") lines.Add("shown: " + shown);
+			if (now == scenes && hidden != "") lines.Add("hidden: " + hidden);
+			return lines.Count == 0 ? "(no change)" : string.Join(Environment.NewLine, lines);
+		}
+
+		/// <summary>The loaded scenes and what the player sees.</summary>
+		public string Show()
+		{
+			var lines = new List<string> { "scenes: " + string.Join(",", World.LoadedScenes) };
+			lines.AddRange(Scenes.Describe());
+			return string.Join(Environment.NewLine, lines);
+		}
+	}
+}

@@ -1,0 +1,78 @@
+using EscapeSystem;
+using Example;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class HomeTests
+{
+	private readonly Host host = new Host();
+
+	public HomeTests() => host.Start();
+
+	[Fact]
+	public void TitleBootsAfterTheFadeWithThePackagePageClosed()
+	{
+		Assert.False(CameraFade.IsActive);
+		Assert.Equal(0f, CameraFade.Alpha);
+		Assert.True(host.Find("Title").activeSelf);
+		Assert.False(host.Get<ActPackage>().IsShown);
+		Assert.Contains("上段バナー", host.Get<AdManager>().Shown);
+		Assert.Equal("device_type", ActTransmission.DataTransmission.Sent[0].Key);
+	}
+
+	[Fact]
+	public void FirstNewGameStoresTheLaunchKeyAndLoadsStage01()
+	{
+		host.Execute("call Home.GameStart");
+		Assert.Equal("Yes", PlayerPrefs.GetString("初回起動した"));
+		Assert.Equal(new[] { "Stage01" }, World.LoadedScenes);
+	}
+
+	[Fact]
+	public void LaterNewGameAsksAndYesWipesEveryStage()
+	{
+		PlayerPrefs.SetString("初回起動した", "Yes");
+		host.Load("Stage02");
+		SaveDataUtility.Load();
+		SaveDataUtility.SetBool("カード01ゲット", true);
+		SaveDataUtility.Flush();
+		host.Relaunch();
+
+		host.Execute("call Home.GameStart");
+		Assert.True(host.Find("ResetKakunin").activeSelf);
+		Assert.Equal(new[] { "Home" }, World.LoadedScenes);
+
+		host.Execute("call Home.OnYesBtn");
+		Assert.Equal(new[] { "Stage01" }, World.LoadedScenes);
+		host.Load("Stage02");
+		SaveDataUtility.Load();
+		Assert.False(SaveDataUtility.GetBool("カード01ゲット"));
+		Assert.Equal("Yes", PlayerPrefs.GetString("初回起動した"));
+	}
+
+	[Fact]
+	public void NoHidesTheDialogAndTheButtonsAnswerAgain()
+	{
+		PlayerPrefs.SetString("初回起動した", "Yes");
+		host.Execute("call Home.GameStart");
+		host.Execute("call Home.OnNoBtn");
+		Assert.False(host.Find("ResetKakunin").activeSelf);
+
+		host.Execute("call Home.StageSelect");
+		Assert.Equal(new[] { "Select" }, World.LoadedScenes);
+	}
+
+	[Fact]
+	public void ASecondTapWhileTheFirstIsFadingDoesNothing()
+	{
+		host.Call("Home.StageSelect");
+		host.Wait(0.3f);
+		Assert.True(CameraFade.IsActive);
+		host.Call("Home.GameStart");
+		host.Settle();
+		Assert.Equal(new[] { "Select" }, World.LoadedScenes);
+		Assert.False(PlayerPrefs.HasKey("初回起動した"));
+	}
+}
