@@ -81,6 +81,10 @@ namespace Example
 			if (method == null) throw new ArgumentException("no " + target + " in the loaded scenes");
 			ParameterInfo[] ps = method.GetParameters();
 			var values = new List<object>();
+			// A button or key with its collider off, or hidden, takes no touch.
+			if (args.Length > 0 && World.Find(args[0]) is GameObject pressed &&
+				(!pressed.activeInHierarchy || pressed.GetComponent<Collider2D>() is Collider2D coll && !coll.enabled))
+				return null;
 			if (ps.Length == 1 && ps[0].ParameterType == typeof(GameObject))
 			{
 				GameObject obj = Find(args[0]);

@@ -37,7 +37,7 @@ public class Result : MonoBehaviour {
 			return;
 		
 		istap = true;
-		StartCoroutine(OnButton("HOME"));
+		StartCoroutine(OnButton("Home"));
 	}
 
 	public void OnReview(){
