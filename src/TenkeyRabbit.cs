@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using EscapeSystem;
 
 /// <summary>
 /// Six rabbit buttons with press and release. Each press appends its index, and the callback

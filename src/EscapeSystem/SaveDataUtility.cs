@@ -84,6 +84,17 @@ namespace EscapeSystem
 			data[key] = value.ToString(CultureInfo.InvariantCulture);
 		}
 
+		public static string GetString(string key, string defaultvalue = "")
+		{
+			string value;
+			return data.TryGetValue(key, out value) ? value : defaultvalue;
+		}
+
+		public static void SetString(string key, string value)
+		{
+			data[key] = value;
+		}
+
 		public static Color GetColor(string key, Color defaultvalue)
 		{
 			float[] v = GetFloats(key);

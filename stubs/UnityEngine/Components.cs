@@ -126,7 +126,7 @@ namespace UnityEngine
 		public void Play() => isPlaying = true;
 	}
 
-	/// <summary>A real HTTP GET, run in the background; isDone turns true when it ends.</summary>
+	/// <summary>A real HTTP GET (or a file:// read), run in the background; isDone turns true when it ends.</summary>
 	public sealed class WWW : IDisposable
 	{
 		private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
@@ -139,6 +139,7 @@ namespace UnityEngine
 			{
 				try
 				{
+					if (url.StartsWith("file://")) return System.IO.File.ReadAllBytes(new Uri(url).LocalPath);
 					HttpResponseMessage res = await client.GetAsync(url);
 					if (!res.IsSuccessStatusCode) failure = (int)res.StatusCode + " " + res.ReasonPhrase;
 					return await res.Content.ReadAsByteArrayAsync();

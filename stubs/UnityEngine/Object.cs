@@ -39,6 +39,14 @@ namespace UnityEngine
 			go.MoveToScene(World.DontDestroyScene);
 		}
 
+		/// <summary>A copy of the object and its children, each component's fields copied as they are.</summary>
+		public static T Instantiate<T>(T original) where T : Object
+		{
+			GameObject source = original as GameObject ?? (original as Component).gameObject;
+			GameObject copy = source.Clone(source.transform.parent);
+			return original is GameObject ? (T)(Object)copy : (T)(Object)copy.GetComponent(original.GetType());
+		}
+
 		public static Object FindObjectOfType(Type type) => World.FindObjectsOfType(type).FirstOrDefault();
 		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 	}
@@ -106,6 +114,24 @@ namespace UnityEngine
 				if (c is MonoBehaviour mb && !c.destroyed) World.Message(mb, methodName, value);
 		}
 
+		internal GameObject Clone(Transform parent)
+		{
+			var copy = new GameObject(name) { layer = layer, tag = tag, active = false };
+			copy.transform.SetParent(parent);
+			copy.transform.localPosition = transform.localPosition;
+			copy.transform.localEulerAngles = transform.localEulerAngles;
+			copy.transform.localScale = transform.localScale;
+			foreach (Component c in components.Skip(1))
+			{
+				var clone = (Component)c.MemberwiseCloneComponent();
+				clone.gameObject = copy;
+				copy.components.Add(clone);
+			}
+			foreach (Transform child in transform.children.ToList()) child.gameObject.Clone(copy.transform);
+			copy.SetActive(active);
+			return copy;
+		}
+
 		internal void MoveToScene(SceneData data)
 		{
 			scenedata.roots.Remove(this);
@@ -151,6 +177,13 @@ namespace UnityEngine
 		}
 
 		public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
+
+		internal object MemberwiseCloneComponent()
+		{
+			var clone = (Component)MemberwiseClone();
+			if (clone is MonoBehaviour mb) { mb.awoken = false; mb.started = false; }
+			return clone;
+		}
 
 		internal virtual void DestroyComponent()
 		{

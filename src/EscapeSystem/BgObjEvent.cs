@@ -1,0 +1,9 @@
+namespace EscapeSystem
+{
+	/// <summary>
+	/// 背景のオブジェクト
+	/// </summary>
+	public class BgObjEvent : IObjEvent
+	{
+	}
+}

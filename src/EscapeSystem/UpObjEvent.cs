@@ -1,0 +1,9 @@
+namespace EscapeSystem
+{
+	/// <summary>
+	/// アップ画面のオブジェクト
+	/// </summary>
+	public class UpObjEvent : IObjEvent
+	{
+	}
+}

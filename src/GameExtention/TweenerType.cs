@@ -1,0 +1,10 @@
+namespace TweenObjExtention
+{
+	/// <summary>
+	/// Tweenの種類
+	/// </summary>
+	public enum TweenerType
+	{
+		Position,
+	}
+}
