@@ -81,21 +81,19 @@ namespace Example
 			if (method == null) throw new ArgumentException("no " + target + " in the loaded scenes");
 			ParameterInfo[] ps = method.GetParameters();
 			var values = new List<object>();
-			// A button or key with its collider off, or hidden, takes no touch.
-			if (args.Length > 0 && World.Find(args[0]) is GameObject pressed &&
-				(!pressed.activeInHierarchy || pressed.GetComponent<Collider2D>() is Collider2D coll && !coll.enabled))
-				return null;
 			if (ps.Length == 1 && ps[0].ParameterType == typeof(GameObject))
 			{
-				GameObject obj = Find(args[0]);
+				GameObject obj = component.GetComponentsInChildren<Transform>(true).FirstOrDefault(t => t.name == args[0])?.gameObject ?? Find(args[0]);
+				if (!Touchable(obj)) return null;
 				for (Transform t = obj.transform; t != null; t = t.parent)
 					if (t.GetComponent(component.GetType()) is Component owner) { component = owner; break; }
 				values.Add(obj);
 			}
 			else
 			{
-				if (args.Length > ps.Count(p => !p.IsOptional) && args.Length > 0 && Find(args[0]) is GameObject holder && holder.GetComponent(component.GetType()) is Component own)
+				if (args.Length > ps.Count(p => !p.IsOptional) && args.Length > 0 && World.Find(args[0]) is GameObject holder && holder.GetComponent(component.GetType()) is Component own)
 				{
+					if (!Touchable(holder)) return null;
 					component = own;
 					args = args.Skip(1).ToArray();
 				}
@@ -106,6 +104,10 @@ namespace Example
 			if (result is System.Collections.IEnumerator e && component is MonoBehaviour mb) mb.StartCoroutine(e);
 			return result;
 		}
+
+		// A button or key that is hidden, or has its collider off, takes no touch.
+		private static bool Touchable(GameObject obj) =>
+			obj.activeInHierarchy && !(obj.GetComponent<Collider2D>() is Collider2D coll && !coll.enabled);
 
 		/// <summary>A touch on the object: down this frame, up the next.</summary>
 		public void Tap(string name)
@@ -121,14 +123,15 @@ namespace Example
 
 		public void Wait(float seconds) => World.Wait(seconds);
 
-		/// <summary>Steps frames until no fade has run for half a second (ten seconds at most).</summary>
+		/// <summary>Steps frames until no fade has run and the stage, if any, has been initialised for
+		/// half a second (ten seconds at most).</summary>
 		public void Settle()
 		{
 			float end = World.Time + 10f, calm = World.Time + 0.5f;
 			while (World.Time < calm && World.Time < end)
 			{
 				World.Step();
-				if (CameraFade.IsActive) calm = World.Time + 0.5f;
+				if (CameraFade.IsActive || BaseGameManager.Instance is BaseGameManager room && !room.IsInit) calm = World.Time + 0.5f;
 			}
 		}
 

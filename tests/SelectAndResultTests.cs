@@ -94,6 +94,6 @@ public class SelectAndResultTests
 		host.Call("Result.OnReviewCancel");
 		host.Settle();
 		Assert.Equal(new[] { "Home" }, World.LoadedScenes);
-		Assert.Single(World.Objects.Where(g => g.name == "Home"));
+		Assert.Single(World.Objects, g => g.name == "Home");
 	}
 }

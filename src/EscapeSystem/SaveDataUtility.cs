@@ -20,6 +20,14 @@ namespace EscapeSystem
 
 		private static Dictionary<string, string> data = new Dictionary<string, string>();
 
+		/// <summary>
+		/// 読み込み中のステージの値 (表示用)
+		/// </summary>
+		public static IReadOnlyDictionary<string, string> Values
+		{
+			get { return data; }
+		}
+
 		private static Dictionary<string, Dictionary<string, string>> AllStages()
 		{
 			string json = PlayerPrefs.GetString(PREFSKEY, string.Empty);

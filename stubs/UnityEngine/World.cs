@@ -131,6 +131,16 @@ namespace UnityEngine
 			do Step(); while (Time < end);
 		}
 
+		/// <summary>The app goes to the background (true) or comes back (false).</summary>
+		public static void Pause(bool paused) => Broadcast("OnApplicationPause", paused);
+
+		public static void Quit() => Broadcast("OnApplicationQuit");
+
+		private static void Broadcast(string method, object arg = null)
+		{
+			foreach (MonoBehaviour mb in FindObjectsOfType(typeof(MonoBehaviour)).Cast<MonoBehaviour>().ToList()) Message(mb, method, arg);
+		}
+
 		/// <summary>An animation event: the clip calls the method on every script of the object.</summary>
 		public static void AnimationEvent(GameObject target, string method) => target.SendMessage(method);
 

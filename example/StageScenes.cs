@@ -1,0 +1,245 @@
+// The host's stage scenes: a room manager with its cameras, backgrounds, close-ups, items and
+// input, and the stage's UI scene ("StageNN_UI" with its "UI Root"). A stage is kept as compact
+// data: per background its objects, per close-up its tag and objects.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using EscapeSystem;
+using GameExtention;
+using UI;
+using UI.TextWindowExtention.Chara;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityStandardAssets.ImageEffects;
+
+namespace Example
+{
+	public static partial class Scenes
+	{
+		public const int BgLayer = 8, UpLayer = 9, UILayer = 5;
+		private static int placed;
+
+		/// <summary>Each object gets a place of its own, so that a touch finds only it.</summary>
+		private static GameObject Placed(string name, GameObject parent, bool active = true, int layer = 0, float z = 0f)
+		{
+			GameObject go = Obj(name, parent, active);
+			go.layer = layer;
+			placed++;
+			go.transform.position = new Vector3(placed * 2f, layer * 100f, z);
+			return go;
+		}
+
+		private static T Sprite<T>(string name, GameObject parent, bool active = true) where T : UIWidget
+		{
+			T sprite = Placed(name, parent, active, UILayer, -5f).AddComponent<T>();
+			sprite.gameObject.AddComponent<BoxCollider2D>();
+			return sprite;
+		}
+
+		private static ButtonObj Button(string name, GameObject parent, bool active = true)
+		{
+			var button = new ButtonObj();
+			Set(button, "button", Sprite<UI2DSprite>(name, parent, active));
+			return button;
+		}
+
+		/// <summary>Runs the handler (a method of the room, or Type.Method of a component in the
+		/// scenes) on the event; a handler that takes a GameObject gets the object.</summary>
+		public static void Wire(IObjEvent obj, string field, string handler)
+		{
+			var ev = (UnityEvent)typeof(IObjEvent).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(obj);
+			ev.AddListener(() =>
+			{
+				string[] parts = handler.Split('.');
+				Component target = parts.Length == 1 ? (Component)BaseGameManager.Instance
+					: obj.GetComponentsInParent().Concat(World.Objects.SelectMany(g => g.GetComponents<Component>())).First(c => c.GetType().Name == parts[0]);
+				MethodInfo m = target.GetType().GetMethod(parts.Last(), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				m.Invoke(target, m.GetParameters().Length == 1 ? new object[] { obj.gameObject } : null);
+			});
+		}
+
+		private static IEnumerable<Component> GetComponentsInParent(this Component c)
+		{
+			for (Transform t = c.transform; t != null; t = t.parent)
+				foreach (Component found in t.GetComponents<Component>()) yield return found;
+		}
+
+		/// <summary>An object of a background or close-up: "name", "-name" starts hidden,
+		/// "name=Handler" runs the handler on a tap.</summary>
+		private static T EventObj<T>(string spec, GameObject parent, int layer, float z) where T : IObjEvent
+		{
+			string[] parts = spec.TrimStart('-').Split('=');
+			GameObject go = Placed(parts[0], parent, !spec.StartsWith("-"), layer, z);
+			go.AddComponent<SpriteRenderer>();
+			go.AddComponent<BoxCollider2D>();
+			T obj = go.AddComponent<T>();
+			if (parts.Length > 1) Wire(obj, "upevent", parts[1]);
+			SaveDataToObj save = go.AddComponent<SaveDataToObj>();
+			Set(save, "uni2d", go.GetComponent<SpriteRenderer>());
+			Set(save, "coll2d", go.GetComponent<Collider2D>());
+			object info = Activator.CreateInstance(typeof(SaveDataToObj).GetNestedType("InitInfo", BindingFlags.NonPublic));
+			Set(info, "color", Color.white);
+			Set(info, "position", go.transform.localPosition);
+			Set(info, "scale", Vector3.one);
+			Set(info, "isenable", true);
+			Set(info, "iscoll", true);
+			Set(save, "initinfo", info);
+			return obj;
+		}
+
+		/// <summary>A stage: the room manager and its parts. Backgrounds are "stage/bg: objects",
+		/// close-ups "tag: objects"; the first background is shown.</summary>
+		private static T Stage<T>(string[] backgrounds, string[] closeups) where T : BaseGameManager
+		{
+			placed = 0;
+			GameObject root = Obj(typeof(T).Name);
+			T room = root.AddComponent<T>();
+			root.AddComponent<ObjReferenceGroup>();
+			Add<CommonMethod>("CommonMethod", root);
+
+			var cameras = Add<CameraController>("CameraController", root);
+			Set(cameras, "stage_cam", Camera<BgCamera>("BgCamera", cameras.gameObject));
+			Set(cameras, "sub_cam", Camera<UpCamera>("UpCamera", cameras.gameObject));
+			GameObject upeffect = Obj("UpEffect", cameras.GetBgCamera.gameObject, false);
+			upeffect.AddComponent<SpriteRenderer>();
+			Set(cameras.GetBgCamera, "upeffect_obj", upeffect);
+
+			var bgmanager = Add<BgObjManager>("BgObjManager", root);
+			var stages = new Dictionary<string, GameObject>();
+			foreach (string line in backgrounds)
+			{
+				string[] head = line.Split(':')[0].Split('/');
+				if (!stages.ContainsKey(head[0])) stages[head[0]] = Obj(head[0], bgmanager.gameObject, stages.Count == 0);
+				GameObject bg = Obj(head[1], stages[head[0]], stages[head[0]].transform.childCount == 0);
+				foreach (string spec in line.Split(':')[1].Split(' ', StringSplitOptions.RemoveEmptyEntries))
+					EventObj<BgObjEvent>(spec, bg, BgLayer, 0f);
+			}
+
+			var upmanager = Add<UpScreenManager>("UpScreenManager", root);
+			foreach (string line in closeups.Concat(new[] { "ドリンク選択: ドリンクはい=DrinkCookie.OnYes ドリンクいいえ=DrinkCookie.OnNo", "クッキー選択: クッキーはい=DrinkCookie.OnYes クッキーいいえ=DrinkCookie.OnNo" }))
+			{
+				GameObject up = Add<UpObj>(line.Split(':')[0], upmanager.gameObject).gameObject;
+				foreach (string spec in line.Split(':')[1].Split(' ', StringSplitOptions.RemoveEmptyEntries))
+					EventObj<UpObjEvent>(spec, up, UpLayer, -1f);
+			}
+			foreach (UpObj choice in upmanager.GetComponentsInChildren<UpObj>(true).Where(u => u.name.EndsWith("選択")))
+			{
+				var drinkcookie = choice.gameObject.AddComponent<DrinkCookie>();
+				Set(drinkcookie, "buttons", choice.GetComponentsInChildren<UpObjEvent>(true).Select(b => b.gameObject.AddComponent<Uni2DButton>()).ToList());
+			}
+
+			var input = Add<InputEventTrigger>("InputEventTrigger", root);
+			Set(input, "bgobjlayers", (LayerMask)(1 << BgLayer));
+			Set(input, "upobjlayers", (LayerMask)(1 << UpLayer));
+			Add<ItemManager>("ItemManager", root);
+			return room;
+		}
+
+		private static T Camera<T>(string name, GameObject parent) where T : BaseCamera
+		{
+			GameObject go = Obj(name, parent);
+			go.AddComponent<Camera>();
+			Set(go.AddComponent<T>(), "_camera", go.AddComponent<tk2dCamera>());
+			Set(go.GetComponent<T>(), "bloom", go.AddComponent<BloomOptimized>());
+			Set(go.GetComponent<T>(), "fxpro", go.AddComponent<FxPro>());
+			Set(go.GetComponent<T>(), "gauss", go.AddComponent<Gauss>());
+			return go.GetComponent<T>();
+		}
+
+		/// <summary>The stage's UI scene: "UI Root" with the toolbars, menu, cards, options,
+		/// text window and stage clear screen.</summary>
+		private static void StageUI(int stage)
+		{
+			placed = 0;
+			GameObject root = Obj("UI Root");
+			var manager = root.AddComponent<UIManager>();
+			Add<Camera>("UICamera", root).gameObject.AddComponent<UICamera>();
+
+			var toolbar = Add<UIToolBar>("ToolBar", root);
+			var bottombar = Add<UIBottombar>("Bottombar", toolbar.gameObject);
+			bottombar.gameObject.AddComponent<UIAnchor>();
+			Set(toolbar, "bottombar", bottombar);
+			foreach (string arrow in new[] { "left", "right" })
+			{
+				var obj = new UIBottombar.ArrowObj();
+				Set(obj, "_arrow", Sprite<UI2DSprite>(arrow == "left" ? "LeftArrow" : "RightArrow", bottombar.gameObject));
+				Set(bottombar, arrow, obj);
+			}
+			Set(bottombar, "upclose", Button("UpClose", bottombar.gameObject));
+			Set(bottombar, "bgupclose", Button("BgUpClose", bottombar.gameObject));
+			var joystick = Add<UIJoyStick>("JoyStick", bottombar.gameObject);
+			Set(joystick, "joystick", Sprite<UI2DSprite>("JoyStickKnob", joystick.gameObject));
+			Set(joystick, "bgsprite", Sprite<UI2DSprite>("JoyStickBg", joystick.gameObject));
+			Set(bottombar, "joystick", joystick);
+
+			var topbar = Add<UITopbar>("Topbar", toolbar.gameObject);
+			Set(topbar, "home", Button("TopHome", topbar.gameObject));
+			Set(topbar, "select", Button("TopSelect", topbar.gameObject));
+			var number = Add<UILabel>("StageNumber", topbar.gameObject);
+			number.text = "STAGE " + stage;
+			Set(topbar, "stagenumber", number);
+			Set(toolbar, "topbar", topbar);
+
+			var menu = Add<UIMenu>("Menu", root);
+			Set(menu, "body", Obj("MenuBody", menu.gameObject, false));
+			var buttons = new UIMenu.Button();
+			foreach (FieldInfo f in typeof(UIMenu.Button).GetFields())
+				f.SetValue(buttons, Button("Menu" + f.Name, menu.gameObject));
+			Set(menu, "button", buttons);
+			Set(menu, "dltextpaths", new List<string>());
+			Set(menu, "hintclose", Obj("HintClose", menu.gameObject, false));
+
+			var clear = Add<UIStageClear>("StageClear", root);
+			GameObject panel = Obj("ClearPanel", clear.gameObject, false);
+			Set(clear, "panel", panel);
+			Set(clear, "clearfade", Obj("ClearFade", panel, false));
+			Set(clear, "fadesprite", Obj("ClearFadeSprite", panel));
+			var clearbutton = Sprite<UI2DSprite>("ClearButton", panel).gameObject.AddComponent<TweenAlpha>();
+			clearbutton.enabled = false;
+			Set(clear, "clearbutton", clearbutton);
+			Set(clear, "clearobj", Obj("ClearScreen", panel, false));
+
+			var text = Add<UITextWindow>("TextWindow", root);
+			GameObject body = Obj("TextBody", text.gameObject, false);
+			Set(text, "body", body);
+			Set(text, "nameplate", Option<UITextWindowNamePlate>("NamePlate", body));
+			Set(text, "windowlabel", Option<UITextWindowLabel>("WindowLabel", body));
+			Set(text, "textasset", new TextDataAsset());
+			var chara = Add<UITextWindowChara>("Chara", body);
+			var slot = new CharaSprite();
+			Set(slot, "point", "center");
+			Set(slot, "img", Add<UI2DSprite>("CharaImage", chara.gameObject, false));
+			Set(slot, "face", Add<UI2DSprite>("CharaFace", chara.gameObject, false));
+			Set(chara, "charas", new List<CharaSprite> { slot });
+			Set(text, "sendbutton", Sprite<UI2DSprite>("SendButton", body, false).GetComponent<Collider2D>());
+
+			var card = Add<UICard>("Card", root);
+			Set(card, "selfs", Enumerable.Range(0, 5).Select(i => Add<UI2DSprite>("Card0" + i, card.gameObject)).ToList());
+
+			var option = Add<UIAliceOption>("AliceOption", root);
+			Set(option, "colpanel", Obj("ColPanel", option.gameObject, false));
+			Set(option, "panel", Obj("GomadarePanel", option.gameObject, false));
+			Set(option, "gomadare_finish", Button("GomadareFinish", option.gameObject, false));
+			Set(option, "adclose", Button("AdClose", option.gameObject, false));
+		}
+
+		private static T Option<T>(string name, GameObject parent) where T : UI.TextWindowExtention.Option.UITextWindowOption
+		{
+			T option = Add<T>(name, parent);
+			Set(option, "body", option.gameObject);
+			Set(option, "label", option.gameObject.AddComponent<UILabel>());
+			return option;
+		}
+
+		/// <summary>Room00, the test room.</summary>
+		private static void Stage00()
+		{
+			Room00 room = Stage<Room00>(new[] { "背景/01: テスト=Test", "背景/02: 時計" }, new[] { "アイテム鍵: 鍵穴" });
+			var tween = World.Find("テスト").AddComponent<TweenPosition>();
+			tween.from = tween.transform.localPosition;
+			tween.to = tween.from + new Vector3(0f, 1f, 0f);
+			tween.enabled = false;
+		}
+	}
+}
