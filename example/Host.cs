@@ -35,6 +35,7 @@ namespace Example
 			CameraFade.IsFadeLock = false;
 			CameraFade.SetCameraActive(false);
 			Session.AllDelete();
+			AdInterstitial.IsExclusion = false;
 			Application.OpenedURLs.Clear();
 			ActTransmission.DataTransmission.Sent.Clear();
 		}

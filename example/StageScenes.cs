@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using EscapeSystem;
+using EscapeSystem.ObjReference;
 using GameExtention;
 using UI;
 using UI.TextWindowExtention.Chara;
@@ -66,11 +67,18 @@ namespace Example
 		}
 
 		/// <summary>An object of a background or close-up: "name", "-name" starts hidden,
-		/// "name=Handler" runs the handler on a tap.</summary>
+		/// "name*" is animated (its clip raises OnEvent and OnSystemEvent), "name=Handler" runs
+		/// the handler on a tap.</summary>
 		private static T EventObj<T>(string spec, GameObject parent, int layer, float z) where T : IObjEvent
 		{
 			string[] parts = spec.TrimStart('-').Split('=');
-			GameObject go = Placed(parts[0], parent, !spec.StartsWith("-"), layer, z);
+			GameObject go = Placed(parts[0].TrimEnd('*'), parent, !spec.StartsWith("-"), layer, z);
+			if (parts[0].EndsWith("*"))
+			{
+				go.AddComponent<Animator>();
+				go.AddComponent<AddEventDelegate>();
+				go.AddComponent<AddEventSystem>();
+			}
 			go.AddComponent<SpriteRenderer>();
 			go.AddComponent<BoxCollider2D>();
 			T obj = go.AddComponent<T>();
@@ -133,6 +141,15 @@ namespace Example
 			Set(input, "bgobjlayers", (LayerMask)(1 << BgLayer));
 			Set(input, "upobjlayers", (LayerMask)(1 << UpLayer));
 			Add<ItemManager>("ItemManager", root);
+
+			var effect = Add<RoomEffect>("RoomEffect", root);
+			GameObject self = Obj("Effect", effect.gameObject, false);
+			Set(effect, "self", self);
+			foreach (string part in new[] { "cardobj", "keyobj", "cardtokeyobj", "glory", "flush" })
+				Set(effect, part, Obj("Effect" + part, self, false));
+			GameObject cards = Obj("EffectCards", self);
+			for (int i = 0; i < 5; i++) Obj("EffectCard0" + i, cards, false);
+			Set(effect, "cardsobj", cards.transform);
 			return room;
 		}
 
@@ -189,6 +206,41 @@ namespace Example
 			Set(menu, "button", buttons);
 			Set(menu, "dltextpaths", new List<string>());
 			Set(menu, "hintclose", Obj("HintClose", menu.gameObject, false));
+			var webview = Add<NGUIWebview>("HintWebview", menu.gameObject);
+			Set(webview, "url", Ad.Extension.ServerExamination.BaseURL + "hint");
+			Set(menu, "hintwebview", webview);
+
+			var view = Add<UIHintView>("HintView", menu.gameObject);
+			Set(view, "body", Obj("HintViewBody", view.gameObject, false));
+			Set(view, "editor_button", Add<UIButton>("HintEditor", view.gameObject));
+			var scroll = Add<UIScrollView>("HintViewScroll", view.gameObject);
+			scroll.gameObject.AddComponent<UIPanel>();
+			Set(view, "scrollview", scroll);
+			Set(view, "center", scroll.gameObject.AddComponent<UICenterOnChild>());
+			Set(view, "textlabel", Add<UILabel>("HintViewText", scroll.gameObject, false));
+			Set(view, "infolabel", Add<UILabel>("HintViewInfo", view.gameObject));
+			Set(view, "hinttextdl", Add<HintTextDL>("HintTextDL", view.gameObject));
+			Set(menu, "hintview", view);
+
+			// Hint sets of 2, 1 and 3 pages, opened by the icons "0", "1" and "2".
+			var hint = Add<UIHint>("Hint", menu.gameObject);
+			Set(hint, "hintobj", Obj("HintBody", hint.gameObject, false));
+			GameObject icons = Obj("HintIcons", hint.gameObject);
+			Set(hint, "iconobj", icons);
+			GameObject pages = Obj("HintPages", hint.gameObject);
+			int[] counts = { 2, 1, 3 };
+			for (int i = 0; i < counts.Length; i++)
+			{
+				Sprite<UI2DSprite>(i.ToString(), icons);
+				GameObject set = Obj("HintSet" + i, pages);
+				for (int j = 0; j < counts[i]; j++) Obj("HintPage" + i + j, set);
+			}
+			Set(hint, "pageobj", pages.transform);
+			var hintscroll = Add<UIScrollView>("HintScroll", hint.gameObject, false);
+			hintscroll.gameObject.AddComponent<UICenterOnChild>();
+			Obj("HintContent", hintscroll.gameObject);
+			Set(hint, "scrollview", hintscroll);
+			Set(hint, "scrollarrows", new List<GameObject> { Sprite<UI2DSprite>("HintLeft", hint.gameObject, false).gameObject, Sprite<UI2DSprite>("HintRight", hint.gameObject, false).gameObject });
 
 			var clear = Add<UIStageClear>("StageClear", root);
 			GameObject panel = Obj("ClearPanel", clear.gameObject, false);
@@ -212,6 +264,7 @@ namespace Example
 			Set(slot, "img", Add<UI2DSprite>("CharaImage", chara.gameObject, false));
 			Set(slot, "face", Add<UI2DSprite>("CharaFace", chara.gameObject, false));
 			Set(chara, "charas", new List<CharaSprite> { slot });
+			Set(text, "chara", chara);
 			Set(text, "sendbutton", Sprite<UI2DSprite>("SendButton", body, false).GetComponent<Collider2D>());
 
 			var card = Add<UICard>("Card", root);
@@ -235,7 +288,8 @@ namespace Example
 		/// <summary>Room00, the test room.</summary>
 		private static void Stage00()
 		{
-			Room00 room = Stage<Room00>(new[] { "背景/01: テスト=Test", "背景/02: 時計" }, new[] { "アイテム鍵: 鍵穴" });
+			Room00 room = Stage<Room00>(new[] { "背景/01: テスト=Test", "背景/02: 時計", "背景/空の門: 脱出ドア*", "ステージクリア/ステージクリア:" }, new[] { "アイテム鍵: 鍵穴" });
+			room.gameObject.AddComponent<EscapeDoor>();
 			var tween = World.Find("テスト").AddComponent<TweenPosition>();
 			tween.from = tween.transform.localPosition;
 			tween.to = tween.from + new Vector3(0f, 1f, 0f);

@@ -195,6 +195,7 @@ public class BaseGameManager : Singleton<BaseGameManager>
         GetObjReference = transform.GetComponent<ObjReferenceGroup>();
         if (GetObjReference != null)
             GetObjReference.Init(Instance);
+        GetDoor = GetObjReference != null ? GetObjReference.GetReference<EscapeDoor>() : null;
 
         // GameInit exits early when CommonMethod or ObjReferenceGroup is missing, leaving drink
         // and cookie unset.

@@ -20,8 +20,8 @@ namespace EscapeSystem
         public void Init(BaseGameManager _manager)
         {
             manager = _manager;
-            // The list is never filled here, so Init reaches no objects unless something adds them
-            // first.
+            // The references are the IReference components on this game object.
+            objs = new List<IReference>(GetComponents<IReference>());
             objs.ForEach((IReference ireference) =>
             {
                 ireference.Init(manager);

@@ -115,7 +115,7 @@ namespace UnityEngine
 		public static void Log(object message) => Write("", message);
 		public static void LogWarning(object message) => Write("warning: ", message);
 		public static void LogError(object message) => Write("error: ", message);
-		public static void LogException(Exception exception) => Write("exception: ", exception);
+		public static void LogException(Exception exception) => Write("exception: ", exception.ToString());
 	}
 
 	public static class Application
