@@ -84,7 +84,7 @@ namespace Example
 			var values = new List<object>();
 			if (ps.Length == 1 && ps[0].ParameterType == typeof(GameObject))
 			{
-				GameObject obj = component.GetComponentsInChildren<Transform>(true).FirstOrDefault(t => t.name == args[0])?.gameObject ?? Find(args[0]);
+				GameObject obj = args[0].Contains('/') ? Find(args[0]) : component.GetComponentsInChildren<Transform>(true).FirstOrDefault(t => t.name == args[0])?.gameObject ?? Find(args[0]);
 				if (!Touchable(obj)) return null;
 				for (Transform t = obj.transform; t != null; t = t.parent)
 					if (t.GetComponent(component.GetType()) is Component owner) { component = owner; break; }
@@ -92,7 +92,7 @@ namespace Example
 			}
 			else
 			{
-				if (args.Length > ps.Count(p => !p.IsOptional) && args.Length > 0 && World.Find(args[0]) is GameObject holder && holder.GetComponent(component.GetType()) is Component own)
+				if (args.Length > ps.Count(p => !p.IsOptional) && args.Length > 0 && World.Objects.FirstOrDefault(g => g.name == args[0] && g.GetComponent(component.GetType()) != null) is GameObject holder && holder.GetComponent(component.GetType()) is Component own)
 				{
 					if (!Touchable(holder)) return null;
 					component = own;
@@ -136,7 +136,14 @@ namespace Example
 			}
 		}
 
-		public GameObject Find(string name) => World.Find(name) ?? throw new ArgumentException("no object " + name);
+		/// <summary>An object by name, or by "PARENT/NAME" where names repeat.</summary>
+		public GameObject Find(string name)
+		{
+			string[] path = name.Split('/');
+			GameObject found = path.Length == 1 ? World.Find(name)
+				: World.Objects.Where(g => g.name == path[0]).SelectMany(g => g.GetComponentsInChildren<Transform>(true)).FirstOrDefault(t => t.name == path[1])?.gameObject;
+			return found ?? throw new ArgumentException("no object " + name);
+		}
 
 		public T Get<T>(string name = null) where T : Component =>
 			name == null ? (T)Components(typeof(T).Name).FirstOrDefault() : Find(name).GetComponent<T>();

@@ -67,12 +67,13 @@ namespace Example
 		}
 
 		/// <summary>An object of a background or close-up: "name", "-name" starts hidden,
-		/// "name*" is animated (its clip raises OnEvent and OnSystemEvent), "name=Handler" runs
-		/// the handler on a tap.</summary>
+		/// "~name" starts with its sprite off, "name*" is animated (its clip raises OnEvent and
+		/// OnSystemEvent), "name#Widget" holds a puzzle widget, "name=Handler" runs the handler
+		/// on a tap.</summary>
 		private static T EventObj<T>(string spec, GameObject parent, int layer, float z) where T : IObjEvent
 		{
 			string[] parts = spec.TrimStart('-').Split('=');
-			GameObject go = Placed(parts[0].TrimEnd('*'), parent, !spec.StartsWith("-"), layer, z);
+			GameObject go = Placed(parts[0].Split('#')[0].TrimStart('~').TrimEnd('*'), parent, !spec.StartsWith("-"), layer, z);
 			if (parts[0].EndsWith("*"))
 			{
 				go.AddComponent<Animator>();
@@ -83,6 +84,7 @@ namespace Example
 			go.AddComponent<BoxCollider2D>();
 			T obj = go.AddComponent<T>();
 			if (parts.Length > 1) Wire(obj, "upevent", parts[1]);
+			foreach (string widget in parts[0].Split('#').Skip(1)) Widget(go, widget);
 			SaveDataToObj save = go.AddComponent<SaveDataToObj>();
 			Set(save, "uni2d", go.GetComponent<SpriteRenderer>());
 			Set(save, "coll2d", go.GetComponent<Collider2D>());
@@ -90,7 +92,7 @@ namespace Example
 			Set(info, "color", Color.white);
 			Set(info, "position", go.transform.localPosition);
 			Set(info, "scale", Vector3.one);
-			Set(info, "isenable", true);
+			Set(info, "isenable", !spec.TrimStart('-').StartsWith("~"));
 			Set(info, "iscoll", true);
 			Set(save, "initinfo", info);
 			return obj;
@@ -129,7 +131,8 @@ namespace Example
 			{
 				GameObject up = Add<UpObj>(line.Split(':')[0], upmanager.gameObject).gameObject;
 				foreach (string spec in line.Split(':')[1].Split(' ', StringSplitOptions.RemoveEmptyEntries))
-					EventObj<UpObjEvent>(spec, up, UpLayer, -1f);
+					if (spec.StartsWith("#")) Widget(up, spec.Substring(1));
+					else EventObj<UpObjEvent>(spec, up, UpLayer, -1f);
 			}
 			foreach (UpObj choice in upmanager.GetComponentsInChildren<UpObj>(true).Where(u => u.name.EndsWith("選択")))
 			{
@@ -151,6 +154,27 @@ namespace Example
 			for (int i = 0; i < 5; i++) Obj("EffectCard0" + i, cards, false);
 			Set(effect, "cardsobj", cards.transform);
 			return room;
+		}
+
+		/// <summary>A puzzle widget: its keys ("0", "1", … each with a collider and a pushed
+		/// look "0押"), the hands that its keys turn, and the faces of each dial (the first
+		/// shown).</summary>
+		private static void Widget(GameObject go, string typename, int faces = 10)
+		{
+			Component widget = go.AddComponent(typeof(BaseGameManager).Assembly.GetType(typename));
+			int keys = widget.GetType().GetMethods().Select(m => System.Text.RegularExpressions.Regex.Match(m.Name, @"^On(Tenkey|Btn)(\d\d)$"))
+				.Where(m => m.Success).Select(m => int.Parse(m.Groups[2].Value)).DefaultIfEmpty(-1).Max() + 1;
+			var keyobjs = Enumerable.Range(0, keys).Select(i => Placed(i.ToString(), go, true, go.layer, -2f)).ToList();
+			keyobjs.ForEach(k => k.AddComponent<BoxCollider2D>());
+			foreach (FieldInfo f in widget.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+			{
+				if (f.Name == "cols") f.SetValue(widget, keyobjs.Select(k => k.GetComponent<Collider2D>()).ToList());
+				else if (f.Name == "pushs" || f.Name == "pushes") f.SetValue(widget, keyobjs.Select(k => Obj(k.name + "押", k, false)).ToList());
+				else if (f.Name == "rotas") f.SetValue(widget, keyobjs.Select(k => { var t = Add<TweenRotation>(k.name + "針", go); t.enabled = false; return t; }).ToList());
+				else if (f.FieldType == typeof(List<GameObject>) && f.Name == "rabbit") f.SetValue(widget, keyobjs.Select(k => Obj(k.name + "うさぎ", go, false)).ToList());
+				else if (f.FieldType == typeof(List<GameObject>))
+					f.SetValue(widget, Enumerable.Range(0, faces).Select(i => Obj(f.Name + "_" + i, go, i == 0)).ToList());
+			}
 		}
 
 		private static T Camera<T>(string name, GameObject parent) where T : BaseCamera
@@ -283,6 +307,64 @@ namespace Example
 			Set(option, "body", option.gameObject);
 			Set(option, "label", option.gameObject.AddComponent<UILabel>());
 			return option;
+		}
+
+		/// <summary>Stage 01: Room01 and its five puzzles.</summary>
+		private static void Stage01()
+		{
+			Room01 room = Stage<Room01>(
+			new[] {
+				"ベース/ベース: -ベースケージ01 ベースケージタップ02 ベースケージタップ ~ベース砂糖 ~ベースケージ02 ~ベースケージカードなし ~ベース絵画",
+				"小さい時ベース/小さい時ベース: ~小さい背景砂糖 ~絵画小さい背景上げ ~小さい背景ケージ01 ~小さい背景ケージ02",
+				"絵画/絵画: 絵画テンキー00 絵画テンキー01 絵画テンキー02 絵画テンキー03 絵画テンキー04 絵画テンキー05 -絵画上げ ~絵画ボタン押 絵画マネージャ#TenkeyRabbit",
+				"ソファ/ソファ: クッションあげ 茶色鍵 ~カップアート開いた後 ~ソファ砂糖",
+				"ケージ/ケージ01: ",
+				"ケージ/ケージ02: ~ケージカード取った後",
+				"フラッグ/フラッグ: ボタン00 ボタン01 ボタン02 ボタン03 テンキーマネージャ#TenkeyFlag",
+				"棚/棚: ",
+				"キノコ/キノコ: ",
+				"茶色ドア/茶色ドア: ~茶色ドアカード取った後 -茶色ドアオープン -茶色ドアエフェクト* ~茶色ドア箱取った後 ~茶色緑ドアボタン",
+				"桃色ドア/桃色ドア: -桃色ドア開け -桃色ドアエフェクト* ~桃色ドアアート開いた後",
+				"青色ドア/青色ドア: ~青色ドア鍵取った後 -青色ドア蓋外れ -青色ドア開け -青色ドアエフェクト* ~青色ドアハンマー取った後",
+				"カップ/カップ: ~カップカード取った後",
+				"棚アップ/棚アップ: ",
+				"砂糖/砂糖: ~砂糖開け ~砂糖メモ取った後",
+				"帽子/帽子: 帽子あげ ~帽子あげナイフ取った後",
+				"小さい時カップ/小さい時カップ01: ~小さい時カップ絵画あげ",
+				"小さい時カップ/小さい時カップ02: ",
+				"小さい時カップ/小さい時カップ03: ~小さい時カップカード取った後",
+				"小さい時青いドア/小さい時青いドア: ~青ドアアイテム取った後 ~青ドア鍵取った後 -青ドア開け",
+				"黄色ドア開け/黄色ドア開け: ",
+				"桃色ドア内/桃色ドア内: ~桃色ドア内カード取り ~桃色ドア内栓抜き取り ~桃色ドア内両方取り",
+				"緑色ドア/緑色ドア: -緑ドア開け -緑色ドアエフェクト* ~緑ドアボタン ~緑ドアボトル取った後 ~緑ドアカード取った後",
+				"緑ドアボタン/緑ドアボタン: きのこマネージャ#TenkeyFlag",
+				"小さい時メモアップ/小さい時メモアップ: ",
+				"小さい時青いドアアップ/小さい時青いドアアップ: 青色ドアテンキーマネージャ#TenkeyBlueDoor",
+			},
+			new[] {
+				"アイテム茶色鍵: ",
+				"アイテムボックス: 白い箱開け 白い箱",
+				"箱ボタン: #TenkeyBox",
+				"アイテムキャンディ: ",
+				"アイテムキャンディアップ: ",
+				"アイテム栓抜き: ",
+				"アイテムナイフ: ",
+				"アイテムきのこボタン: ",
+				"アイテムボトル: ~ボトルオープン",
+				"アイテム青色鍵: ",
+				"アイテムクッキー: クッキー",
+				"アイテムハンマー: ",
+				"アイテムメモ02: ",
+				"アイテムクリア鍵01: ",
+			});
+			Parts(room, typeof(Room01_01), typeof(Room01_02), typeof(Room01_03), typeof(Room01_04), typeof(Room01_05));
+		}
+
+		// The room's puzzle parts and its banner sit on the room's object.
+		private static void Parts(BaseGameManager room, params Type[] parts)
+		{
+			foreach (Type part in parts) room.gameObject.AddComponent(part);
+			room.gameObject.AddComponent<ElraLorBanner>();
 		}
 
 		/// <summary>Room00, the test room.</summary>

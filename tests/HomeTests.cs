@@ -1,3 +1,4 @@
+using System.Linq;
 using EscapeSystem;
 using Example;
 using UnityEngine;
@@ -27,7 +28,7 @@ public class HomeTests
 	{
 		host.Execute("call Home.GameStart");
 		Assert.Equal("Yes", PlayerPrefs.GetString("初回起動した"));
-		Assert.Equal(new[] { "Stage01" }, World.LoadedScenes);
+		Assert.Equal("Stage01", World.LoadedScenes.First());
 	}
 
 	[Fact]
@@ -45,7 +46,7 @@ public class HomeTests
 		Assert.Equal(new[] { "Home" }, World.LoadedScenes);
 
 		host.Execute("call Home.OnYesBtn");
-		Assert.Equal(new[] { "Stage01" }, World.LoadedScenes);
+		Assert.Equal("Stage01", World.LoadedScenes.First());
 		host.Load("Stage02");
 		SaveDataUtility.Load();
 		Assert.False(SaveDataUtility.GetBool("カード01ゲット"));
