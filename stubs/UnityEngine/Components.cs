@@ -126,7 +126,8 @@ namespace UnityEngine
 		public void Play() => isPlaying = true;
 	}
 
-	/// <summary>A real HTTP GET (or a file:// read), run in the background; isDone turns true when it ends.</summary>
+	/// <summary>A real HTTP GET, run in the background (a file:// address is read at once); isDone
+	/// turns true when it ends.</summary>
 	public sealed class WWW : IDisposable
 	{
 		private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
@@ -135,11 +136,17 @@ namespace UnityEngine
 
 		public WWW(string url)
 		{
+			if (url.StartsWith("file://"))
+			{
+				string path = new Uri(url).LocalPath;
+				if (!System.IO.File.Exists(path)) failure = "not found: " + path;
+				task = System.Threading.Tasks.Task.FromResult(failure == null ? System.IO.File.ReadAllBytes(path) : new byte[0]);
+				return;
+			}
 			task = System.Threading.Tasks.Task.Run(async () =>
 			{
 				try
 				{
-					if (url.StartsWith("file://")) return System.IO.File.ReadAllBytes(new Uri(url).LocalPath);
 					HttpResponseMessage res = await client.GetAsync(url);
 					if (!res.IsSuccessStatusCode) failure = (int)res.StatusCode + " " + res.ReasonPhrase;
 					return await res.Content.ReadAsByteArrayAsync();

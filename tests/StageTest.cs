@@ -1,0 +1,65 @@
+using System.Linq;
+using EscapeSystem;
+using Example;
+using UnityEngine;
+
+/// <summary>Plays a stage through the host as the player would.</summary>
+public abstract class StageTest
+{
+	protected readonly Host host = new Host();
+	private readonly string stage;
+
+	protected StageTest(string stage)
+	{
+		this.stage = stage;
+		host.Start();
+		Do("load " + stage);
+	}
+
+	protected BaseGameManager Room => BaseGameManager.Instance;
+
+	protected void Do(params string[] lines)
+	{
+		foreach (string line in lines) host.Execute(line.Contains('.') && !line.StartsWith("call ") && !line.StartsWith("anim ") ? "call " + line : line);
+	}
+
+	protected void Reload()
+	{
+		Do("load Home", "load " + stage);
+	}
+
+	protected bool Saved(string key) => SaveDataUtility.GetBool(key);
+
+	protected string[] Items => Room.GetItem.GetComponentsInChildren<UI2DSprite>(true).Select(s => s.name).ToArray();
+
+	protected bool Usable(string item) => Room.GetItem.GetComponentsInChildren<UI2DSprite>(true).Single(s => s.name == item).color == Color.white;
+
+	protected void Use(string item)
+	{
+		if (!Session.GetBoolean(item)) Do("ItemManager.OnItem " + item);
+	}
+
+	protected bool Active(string path) => host.Find(path).activeSelf;
+
+	protected bool Shown(string path) => host.Get<SaveDataToObj>(path).IsRenderer;
+
+	protected int Cards => Enumerable.Range(0, 5).Count(i => Room.GetUIManager.GetCard[i]);
+
+	/// <summary>Takes a card: the card effect, then the card panel's finish button.</summary>
+	protected void TakeCard(string handler)
+	{
+		Do(handler, "wait 3");
+		Do("UIAliceOption.OnGomadareFinish");
+	}
+
+	/// <summary>The fifth card's key event: its clips end, the key is given.</summary>
+	protected void KeyEvent()
+	{
+		Do("anim RoomEffect CardToKeyAnimaFinished", "anim RoomEffect GloryAnimaFinished", "wait 5");
+	}
+
+	protected void Press(string handler, string key, int times = 1)
+	{
+		for (int i = 0; i < times; i++) Do(handler + " " + key);
+	}
+}
