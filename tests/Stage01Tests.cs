@@ -108,7 +108,7 @@ public class Stage01Tests : StageTest
 		Do("Room01_03.OnUpGreenDoor", "Room01_03.OnUpGreenDoor");
 		Assert.True(Saved("きのこ使った"));
 		Assert.Equal("緑ドアボタン", Room.GetBgObj.GetBgName);
-		foreach (int k in new[] { 1, 0, 0, 1, 1 }) Press("TenkeyFlag.OnTenkey00", "きのこマネージャ/" + k);
+		foreach (int k in new[] { 1, 1, 1, 1, 1, 1, 0, 0, 1, 1 }) Press("TenkeyFlag.OnTenkey00", "きのこマネージャ/" + k);
 		Do("wait 1");
 		Assert.True(Saved("きのこ入力完了"));
 		Assert.True(Active("緑ドア開け"));

@@ -49,6 +49,7 @@ public abstract class StageTest
 	protected void TakeCard(string handler)
 	{
 		Do(handler, "wait 3");
+		Xunit.Assert.True(Active("GomadarePanel"));
 		Do("UIAliceOption.OnGomadareFinish");
 	}
 
