@@ -162,6 +162,7 @@ namespace Example
 		private static void Widget(GameObject go, string typename, int faces = 10)
 		{
 			Component widget = go.AddComponent(typeof(BaseGameManager).Assembly.GetType(typename));
+			if (widget is UITweener tween) tween.enabled = false;
 			int keys = widget.GetType().GetMethods().Select(m => System.Text.RegularExpressions.Regex.Match(m.Name, @"^On(Tenkey|Btn)(\d\d)$"))
 				.Where(m => m.Success).Select(m => int.Parse(m.Groups[2].Value)).DefaultIfEmpty(-1).Max() + 1;
 			var keyobjs = Enumerable.Range(0, keys).Select(i => Placed(i.ToString(), go, true, go.layer, -2f)).ToList();
@@ -307,64 +308,6 @@ namespace Example
 			Set(option, "body", option.gameObject);
 			Set(option, "label", option.gameObject.AddComponent<UILabel>());
 			return option;
-		}
-
-		/// <summary>Stage 01: Room01 and its five puzzles.</summary>
-		private static void Stage01()
-		{
-			Room01 room = Stage<Room01>(
-			new[] {
-				"ベース/ベース: -ベースケージ01 ベースケージタップ02 ベースケージタップ ~ベース砂糖 ~ベースケージ02 ~ベースケージカードなし ~ベース絵画",
-				"小さい時ベース/小さい時ベース: ~小さい背景砂糖 ~絵画小さい背景上げ ~小さい背景ケージ01 ~小さい背景ケージ02",
-				"絵画/絵画: 絵画テンキー00 絵画テンキー01 絵画テンキー02 絵画テンキー03 絵画テンキー04 絵画テンキー05 -絵画上げ ~絵画ボタン押 絵画マネージャ#TenkeyRabbit",
-				"ソファ/ソファ: クッションあげ 茶色鍵 ~カップアート開いた後 ~ソファ砂糖",
-				"ケージ/ケージ01: ",
-				"ケージ/ケージ02: ~ケージカード取った後",
-				"フラッグ/フラッグ: ボタン00 ボタン01 ボタン02 ボタン03 テンキーマネージャ#TenkeyFlag",
-				"棚/棚: ",
-				"キノコ/キノコ: ",
-				"茶色ドア/茶色ドア: ~茶色ドアカード取った後 -茶色ドアオープン -茶色ドアエフェクト* ~茶色ドア箱取った後 ~茶色緑ドアボタン",
-				"桃色ドア/桃色ドア: -桃色ドア開け -桃色ドアエフェクト* ~桃色ドアアート開いた後",
-				"青色ドア/青色ドア: ~青色ドア鍵取った後 -青色ドア蓋外れ -青色ドア開け -青色ドアエフェクト* ~青色ドアハンマー取った後",
-				"カップ/カップ: ~カップカード取った後",
-				"棚アップ/棚アップ: ",
-				"砂糖/砂糖: ~砂糖開け ~砂糖メモ取った後",
-				"帽子/帽子: 帽子あげ ~帽子あげナイフ取った後",
-				"小さい時カップ/小さい時カップ01: ~小さい時カップ絵画あげ",
-				"小さい時カップ/小さい時カップ02: ",
-				"小さい時カップ/小さい時カップ03: ~小さい時カップカード取った後",
-				"小さい時青いドア/小さい時青いドア: ~青ドアアイテム取った後 ~青ドア鍵取った後 -青ドア開け",
-				"黄色ドア開け/黄色ドア開け: ",
-				"桃色ドア内/桃色ドア内: ~桃色ドア内カード取り ~桃色ドア内栓抜き取り ~桃色ドア内両方取り",
-				"緑色ドア/緑色ドア: -緑ドア開け -緑色ドアエフェクト* ~緑ドアボタン ~緑ドアボトル取った後 ~緑ドアカード取った後",
-				"緑ドアボタン/緑ドアボタン: きのこマネージャ#TenkeyFlag",
-				"小さい時メモアップ/小さい時メモアップ: ",
-				"小さい時青いドアアップ/小さい時青いドアアップ: 青色ドアテンキーマネージャ#TenkeyBlueDoor",
-			},
-			new[] {
-				"アイテム茶色鍵: ",
-				"アイテムボックス: 白い箱開け 白い箱",
-				"箱ボタン: #TenkeyBox",
-				"アイテムキャンディ: ",
-				"アイテムキャンディアップ: ",
-				"アイテム栓抜き: ",
-				"アイテムナイフ: ",
-				"アイテムきのこボタン: ",
-				"アイテムボトル: ~ボトルオープン",
-				"アイテム青色鍵: ",
-				"アイテムクッキー: クッキー",
-				"アイテムハンマー: ",
-				"アイテムメモ02: ",
-				"アイテムクリア鍵01: ",
-			});
-			Parts(room, typeof(Room01_01), typeof(Room01_02), typeof(Room01_03), typeof(Room01_04), typeof(Room01_05));
-		}
-
-		// The room's puzzle parts and its banner sit on the room's object.
-		private static void Parts(BaseGameManager room, params Type[] parts)
-		{
-			foreach (Type part in parts) room.gameObject.AddComponent(part);
-			room.gameObject.AddComponent<ElraLorBanner>();
 		}
 
 		/// <summary>Room00, the test room.</summary>

@@ -20,7 +20,7 @@ public abstract class StageTest
 
 	protected void Do(params string[] lines)
 	{
-		foreach (string line in lines) host.Execute(line.Contains('.') && !line.StartsWith("call ") && !line.StartsWith("anim ") ? "call " + line : line);
+		foreach (string line in lines) host.Execute(line.Split(' ')[0].Contains('.') ? "call " + line : line);
 	}
 
 	protected void Reload()
@@ -59,8 +59,16 @@ public abstract class StageTest
 		Do("anim RoomEffect CardToKeyAnimaFinished", "anim RoomEffect GloryAnimaFinished", "wait 5");
 	}
 
+	/// <summary>The drink or the cookie, taken: its choice, then yes.</summary>
+	protected void Drink(string room, string item)
+	{
+		Do(room + ".OnUp" + item);
+		host.Tap(item == "Drink" ? "ドリンクはい" : "クッキーはい");
+		host.Settle();
+	}
+
 	protected void Press(string handler, string key, int times = 1)
 	{
-		for (int i = 0; i < times; i++) Do(handler + " " + key);
+		for (int i = 0; i < times; i++) Do(handler + " " + key, "wait 0.3");
 	}
 }
