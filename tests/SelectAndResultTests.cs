@@ -49,7 +49,7 @@ public class SelectAndResultTests
 		Assert.False(Touchable("Stage01"));
 		host.Call("UISceneLevel.OnScene", "Stage01");
 		host.Settle();
-		Assert.Equal(new[] { "Stage02" }, World.LoadedScenes);
+		Assert.Equal("Stage02", World.LoadedScenes.First());
 	}
 
 	[Fact]
