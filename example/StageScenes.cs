@@ -174,7 +174,13 @@ namespace Example
 				else if (f.Name == "rotas") f.SetValue(widget, keyobjs.Select(k => { var t = Add<TweenRotation>(k.name + "針", go); t.enabled = false; return t; }).ToList());
 				else if (f.FieldType == typeof(List<GameObject>) && f.Name == "rabbit") f.SetValue(widget, keyobjs.Select(k => Obj(k.name + "うさぎ", go, false)).ToList());
 				else if (f.FieldType == typeof(List<GameObject>))
-					f.SetValue(widget, Enumerable.Range(0, faces).Select(i => Obj(f.Name + "_" + i, go, i == 0)).ToList());
+				{
+					// The face shown first is the one that the widget's count for this dial starts at.
+					int shown = widget.GetType().GetField(f.Name + "cnt", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(widget) is int n ? n : 0;
+					var list = Enumerable.Range(0, widget is CakeChange ? 3 : faces).Select(i => Obj(f.Name + "_" + i, go, i == shown)).ToList();
+					if (widget is CakeChange) list.ForEach(face => face.AddComponent<TweenPosition>().enabled = false);
+					f.SetValue(widget, list);
+				}
 			}
 		}
 

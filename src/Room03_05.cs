@@ -199,6 +199,7 @@ public class Room03_05 : Room03_QBase
         room03.EventLock(false);
         room03.ItemCheck();
         SaveDataUtility.SetBool("箱Bボタン押した", true);
+        bg_rainbow.IsActive = true;
     }
     public void OnBud()
     {
