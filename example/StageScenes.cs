@@ -165,6 +165,8 @@ namespace Example
 			if (widget is UITweener tween) tween.enabled = false;
 			int keys = widget.GetType().GetMethods().Select(m => System.Text.RegularExpressions.Regex.Match(m.Name, @"^On(Tenkey|Btn)(\d\d)$"))
 				.Where(m => m.Success).Select(m => int.Parse(m.Groups[2].Value)).DefaultIfEmpty(-1).Max() + 1;
+			// An OK button is the key after the dials.
+			if (widget.GetType().GetMethods().Any(m => m.Name.StartsWith("OnOk"))) keys++;
 			var keyobjs = Enumerable.Range(0, keys).Select(i => Placed(i.ToString(), go, true, go.layer, -2f)).ToList();
 			keyobjs.ForEach(k => k.AddComponent<BoxCollider2D>());
 			foreach (FieldInfo f in widget.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
