@@ -68,8 +68,8 @@ namespace Example
 
 		/// <summary>An object of a background or close-up: "name", "-name" starts hidden,
 		/// "~name" starts with its sprite off, "name*" is animated (its clip raises OnEvent and
-		/// OnSystemEvent), "name#Widget" holds a puzzle widget, "name=Handler" runs the handler
-		/// on a tap.</summary>
+		/// OnSystemEvent), "name#Widget" holds a puzzle widget ("#Widget:N" with N faces a dial),
+		/// "name=Handler" runs the handler on a tap.</summary>
 		private static T EventObj<T>(string spec, GameObject parent, int layer, float z) where T : IObjEvent
 		{
 			string[] parts = spec.TrimStart('-').Split('=');
@@ -84,7 +84,7 @@ namespace Example
 			go.AddComponent<BoxCollider2D>();
 			T obj = go.AddComponent<T>();
 			if (parts.Length > 1) Wire(obj, "upevent", parts[1]);
-			foreach (string widget in parts[0].Split('#').Skip(1)) Widget(go, widget);
+			foreach (string widget in parts[0].Split('#').Skip(1)) Widget(go, widget.Split(':')[0], widget.Contains(':') ? int.Parse(widget.Split(':')[1]) : 10);
 			SaveDataToObj save = go.AddComponent<SaveDataToObj>();
 			Set(save, "uni2d", go.GetComponent<SpriteRenderer>());
 			Set(save, "coll2d", go.GetComponent<Collider2D>());
@@ -122,7 +122,7 @@ namespace Example
 				string[] head = line.Split(':')[0].Split('/');
 				if (!stages.ContainsKey(head[0])) stages[head[0]] = Obj(head[0], bgmanager.gameObject, stages.Count == 0);
 				GameObject bg = Obj(head[1], stages[head[0]], stages[head[0]].transform.childCount == 0);
-				foreach (string spec in line.Split(':')[1].Split(' ', StringSplitOptions.RemoveEmptyEntries))
+				foreach (string spec in line.Substring(line.IndexOf(':') + 1).Split(' ', StringSplitOptions.RemoveEmptyEntries))
 					EventObj<BgObjEvent>(spec, bg, BgLayer, 0f);
 			}
 
@@ -130,7 +130,7 @@ namespace Example
 			foreach (string line in closeups.Concat(new[] { "ドリンク選択: ドリンクはい=DrinkCookie.OnYes ドリンクいいえ=DrinkCookie.OnNo", "クッキー選択: クッキーはい=DrinkCookie.OnYes クッキーいいえ=DrinkCookie.OnNo" }))
 			{
 				GameObject up = Add<UpObj>(line.Split(':')[0], upmanager.gameObject).gameObject;
-				foreach (string spec in line.Split(':')[1].Split(' ', StringSplitOptions.RemoveEmptyEntries))
+				foreach (string spec in line.Substring(line.IndexOf(':') + 1).Split(' ', StringSplitOptions.RemoveEmptyEntries))
 					if (spec.StartsWith("#")) Widget(up, spec.Substring(1));
 					else EventObj<UpObjEvent>(spec, up, UpLayer, -1f);
 			}
