@@ -37,6 +37,7 @@ namespace Example
 			Session.AllDelete();
 			AdInterstitial.IsExclusion = false;
 			Application.OpenedURLs.Clear();
+			Debug.Logs.Clear();
 			ActTransmission.DataTransmission.Sent.Clear();
 		}
 

@@ -159,7 +159,7 @@ namespace Example
 		/// <summary>A puzzle widget: its keys ("0", "1", … each with a collider and a pushed
 		/// look "0押"), the hands that its keys turn, and the faces of each dial (the first
 		/// shown).</summary>
-		private static void Widget(GameObject go, string typename, int faces = 10)
+		public static void Widget(GameObject go, string typename, int faces = 10)
 		{
 			Component widget = go.AddComponent(typeof(BaseGameManager).Assembly.GetType(typename));
 			if (widget is UITweener tween) tween.enabled = false;
@@ -302,6 +302,11 @@ namespace Example
 
 			var card = Add<UICard>("Card", root);
 			Set(card, "selfs", Enumerable.Range(0, 5).Select(i => Add<UI2DSprite>("Card0" + i, card.gameObject)).ToList());
+
+			var nativead = Add<ActNativeAd>("ActNativeAd", root);
+			Set(nativead, "self", nativead.gameObject);
+			Set(nativead, "textlabel", nativead.gameObject.AddComponent<UILabel>());
+			Set(nativead, "anima", nativead.gameObject.AddComponent<Animator>());
 
 			var option = Add<UIAliceOption>("AliceOption", root);
 			Set(option, "colpanel", Obj("ColPanel", option.gameObject, false));

@@ -128,7 +128,7 @@ namespace UnityEngine
 
 	/// <summary>A real HTTP GET, run in the background (a file:// address is read at once); isDone
 	/// turns true when it ends.</summary>
-	public sealed class WWW : IDisposable
+	public sealed class WWW : CustomYieldInstruction, IDisposable
 	{
 		private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		private readonly System.Threading.Tasks.Task<byte[]> task;
@@ -160,6 +160,7 @@ namespace UnityEngine
 		}
 
 		public bool isDone => task.IsCompleted;
+		public override bool keepWaiting => !isDone;
 		public string error => isDone ? failure : null;
 		public byte[] bytes => isDone ? task.Result : null;
 		public string text => isDone ? System.Text.Encoding.UTF8.GetString(task.Result) : null;
