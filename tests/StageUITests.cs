@@ -74,8 +74,7 @@ public class StageUITests
 		Assert.Equal(Color.gray, host.Get<UI2DSprite>("Card02").color);
 
 		host.Execute("load Stage01");
-		SaveDataUtility.Load();
-		Assert.False(SaveDataUtility.GetBool("card01"));
+		Assert.Equal(Color.gray, host.Get<UI2DSprite>("Card01").color);
 	}
 
 	[Fact]
