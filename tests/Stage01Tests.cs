@@ -215,22 +215,7 @@ public class Stage01Tests : StageTest
 	[Fact]
 	public void TheFifthCardGivesTheClearKeyWhichOpensTheYellowDoorToTheClearScreen()
 	{
-		SaveDataUtility.SetInt("Room01カード", 4);
-		TakeCard("Room01_01.OnCard01");
-		Assert.Equal(5, SaveDataUtility.GetInt("Room01カード"));
-		Assert.True(Room.GetBgObj.IsColl);
-		KeyEvent();
-		Assert.Contains("アイテムクリア鍵01", Items);
-		Assert.True(Saved("クリア鍵ゲット"));
-		Assert.False(Room.GetBgObj.IsColl);
-
-		Do("Room01.OnYellowDoor");
-		Assert.False(Saved("黄色ドア開けた"));
-		Use("アイテムクリア鍵01");
-		Do("Room01.OnYellowDoor");
-		Assert.True(Saved("黄色ドア開けた"));
-		Assert.Empty(Items);
-		Do("Room01.OnYellowDoor");
+		ClearKeyOnTheDoor(1, "Room01_01.OnCard01", "Room01.OnYellowDoor", "黄色ドア開けた", "緑色ドアエフェクト");
 		Assert.Equal("黄色ドア開け", Room.GetBgObj.GetBgName);
 		Do("Room01.OnYellowDoorOpen", "wait 3");
 		Assert.True(Active("ClearScreen"));

@@ -154,18 +154,7 @@ public class Stage02Tests : StageTest
 	[Fact]
 	public void TheFifthCardGivesTheKeyThatOpensTheRedDoorToTheClearScreen()
 	{
-		SaveDataUtility.SetInt("Room02カード", 4);
-		TakeCard("Room02_01.OnCard01");
-		KeyEvent();
-		Assert.Contains("アイテムクリア鍵02", Items);
-		Do("Room02.OnUpRedDoor");
-		Assert.False(Saved("赤色ドア開けた"));
-		Use("アイテムクリア鍵02");
-		Do("Room02.OnUpRedDoor");
-		Assert.True(Saved("赤色ドア開けた"));
-		Assert.True(Active("赤色ドアエフェクト"));
-		Assert.Empty(Items);
-		Do("Room02.OnUpRedDoor");
+		ClearKeyOnTheDoor(2, "Room02_01.OnCard01", "Room02.OnUpRedDoor", "赤色ドア開けた", "赤色ドアエフェクト");
 		Assert.True(Active("クリアドア開"));
 		Do("Room02.OnRedDoorOpen", "wait 3");
 		Assert.True(Active("ClearScreen"));

@@ -194,17 +194,7 @@ public class Stage03Tests : StageTest
 	[Fact]
 	public void TheFifthCardGivesTheKeyThatOpensTheClearDoor()
 	{
-		SaveDataUtility.SetInt("Room03カード", 4);
-		TakeCard("Room03_02.OnCard02");
-		KeyEvent();
-		Assert.Contains("アイテムクリア鍵03", Items);
-		Do("Room03.OnClearDoor");
-		Assert.False(Saved("クリアドア開けた"));
-		Use("アイテムクリア鍵03");
-		Do("Room03.OnClearDoor");
-		Assert.True(Saved("クリアドア開けた"));
-		Assert.True(Active("クリアドアエフェクト"));
-		Do("Room03.OnClearDoor");
+		ClearKeyOnTheDoor(3, "Room03_02.OnCard02", "Room03.OnClearDoor", "クリアドア開けた", "扉/クリアドアエフェクト");
 		Assert.True(Active("扉/クリアドア"));
 		Do("Room03.OnOpenClearDoor", "wait 3");
 		Assert.True(Active("ClearScreen"));

@@ -177,18 +177,9 @@ public class Stage04Tests : StageTest
 	[Fact]
 	public void TheFifthCardGivesTheKeyThatOpensTheClearDoor()
 	{
-		SaveDataUtility.SetInt("Room04カード", 4);
 		Vine();
-		TakeCard("Room04_01.OnCard01");
-		KeyEvent();
-		Assert.Contains("アイテムクリア鍵04", Items);
-		Do("Room04.OnSDoor", "Room04.OnClearDoor");
-		Assert.False(Saved("クリアドア開けた"));
-		Use("アイテムクリア鍵04");
-		Do("Room04.OnClearDoor");
-		Assert.True(Saved("クリアドア開けた"));
-		Assert.True(Active("小さい時ドア/クリアドアエフェクト"));
-		Do("Room04.OnClearDoor");
+		Do("Room04.OnSDoor");
+		ClearKeyOnTheDoor(4, "Room04_01.OnCard01", "Room04.OnClearDoor", "クリアドア開けた", "小さい時ドア/クリアドアエフェクト");
 		Assert.True(Active("小さい時ドア開け"));
 		Do("Room04.OnClearDoorOpen", "wait 3");
 		Assert.True(Active("ClearScreen"));

@@ -187,17 +187,7 @@ public class Stage05Tests : StageTest
 	[Fact]
 	public void TheFifthCardGivesTheKeyAndTheEndingReportsTheClearAndLoadsResult()
 	{
-		SaveDataUtility.SetInt("Room05カード", 4);
-		TakeCard("Room05_03.OnCard03");
-		KeyEvent();
-		Assert.Contains("アイテムクリア鍵05", Items);
-		Do("Room05.OnClearDoor");
-		Assert.False(Saved("クリアドア開けた"));
-		Use("アイテムクリア鍵05");
-		Do("Room05.OnClearDoor");
-		Assert.True(Saved("クリアドア開けた"));
-		Assert.True(Active("玉座/クリアドアエフェクト"));
-		Do("Room05.OnClearDoor");
+		ClearKeyOnTheDoor(5, "Room05_03.OnCard03", "Room05.OnClearDoor", "クリアドア開けた", "玉座/クリアドアエフェクト");
 		Assert.True(Active("玉座奥ドア開け"));
 		Do("Room05.OnClearDoorOpen", "wait 6");
 		Assert.Equal(new[] { "Result" }, World.LoadedScenes);

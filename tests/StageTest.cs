@@ -67,6 +67,27 @@ public abstract class StageTest
 		host.Settle();
 	}
 
+	/// <summary>The fifth card gives the clear key; on the exit door it is used and the door's
+	/// effect plays; the next tap is made.</summary>
+	protected void ClearKeyOnTheDoor(int stage, string card, string door, string flag, string effect)
+	{
+		SaveDataUtility.SetInt("Room0" + stage + "カード", 4);
+		TakeCard(card);
+		Xunit.Assert.True(Room.GetBgObj.IsColl);
+		KeyEvent();
+		string key = "アイテムクリア鍵0" + stage;
+		Xunit.Assert.Contains(key, Items);
+		Xunit.Assert.True(Saved("クリア鍵ゲット"));
+		Do(door);
+		Xunit.Assert.False(Saved(flag));
+		Use(key);
+		Do(door);
+		Xunit.Assert.True(Saved(flag));
+		Xunit.Assert.True(Active(effect));
+		Xunit.Assert.DoesNotContain(key, Items);
+		Do(door);
+	}
+
 	protected void Press(string handler, string key, int times = 1)
 	{
 		for (int i = 0; i < times; i++) Do(handler + " " + key, "wait 0.3");
