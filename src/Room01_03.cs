@@ -82,10 +82,10 @@ public class Room01_03 : Room01_QBase
         card03 = bg_card03.GetSaveData;
 
         // Returning after card 03 restores the opened green door and clears the flag so it runs
-        // once. The OnPinkDoor call is made by the room here.
+        // once.
         if (SaveDataUtility.GetBool("カード03ゲット"))
         {
-            room01.OnPinkDoor();
+            OnGreenDoor();
             bg_greendoor.IsActive = true;
             SaveDataUtility.SetBool("カード03ゲット", false);
         }

@@ -116,6 +116,9 @@ public class Stage01Tests : StageTest
 		Do("Room01_03.OnBottle", "UIToolBar.OnUpClose");
 		TakeCard("Room01_03.OnCard03");
 		Assert.Equal(2, Cards);
+		Reload();
+		Assert.Equal("緑色ドア", Room.GetBgObj.GetBgName);
+		Assert.True(Active("緑ドア開け"));
 
 		Do("Room01_02.OnOpener", "UIToolBar.OnUpClose");
 		Use("アイテムボトル");
