@@ -60,7 +60,7 @@ namespace Example
 			return Changes(before, scenes);
 		}
 
-		/// <summary>Loads a scene as the code would: through the fade, with its lock.</summary>
+		/// <summary>Loads a scene at once, as the engine loads the first one.</summary>
 		public void Load(string scene)
 		{
 			SceneManager.LoadScene(scene);
@@ -93,9 +93,9 @@ namespace Example
 			}
 			else
 			{
-				if (args.Length > ps.Count(p => !p.IsOptional) && args.Length > 0 && World.Objects.FirstOrDefault(g => g.name == args[0] && g.GetComponent(component.GetType()) != null) is GameObject holder && holder.GetComponent(component.GetType()) is Component own)
+				if (args.Length > ps.Count(p => !p.IsOptional) && World.Objects.Select(g => g.GetComponent(component.GetType())).FirstOrDefault(c => c != null && c.name == args[0]) is Component own)
 				{
-					if (!Touchable(holder)) return null;
+					if (!Touchable(own.gameObject)) return null;
 					component = own;
 					args = args.Skip(1).ToArray();
 				}

@@ -1,17 +1,10 @@
-// Stand-in for the third-party audio toolkit: nothing is heard; each play is recorded and
-// answers with a short clip length.
-using System.Collections.Generic;
+// Stand-in for the third-party audio toolkit: nothing is heard; each play answers with a short
+// clip length.
 using UnityEngine;
 
 public class AudioController : MonoBehaviour
 {
-	public static readonly List<string> Played = new List<string>();
-
-	public static AudioObject Play(string audioID)
-	{
-		Played.Add(audioID);
-		return new AudioObject();
-	}
+	public static AudioObject Play(string audioID) => new AudioObject();
 }
 
 public class AudioObject : MonoBehaviour
