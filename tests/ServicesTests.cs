@@ -143,6 +143,10 @@ public class ServicesTests
 		Assert.Equal(new[] { 0, 0, 0, 1036 }, web.Margins);
 		host.Execute("call ElraLorBanner.Show");
 		Assert.True(web.IsVisible);
+		string page = web.URL;
+		web.LoadURL("about:blank");
+		host.Execute("call ElraLorBanner.ReLoad");
+		Assert.Equal(page, web.URL);
 		host.Execute("call ElraLorBanner.Hide");
 		Assert.False(web.IsVisible);
 	}
