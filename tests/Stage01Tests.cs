@@ -14,11 +14,6 @@ public class Stage01Tests : StageTest
 		Do("Room01.OnBrownDoor", "Room01_01.OnBrownDoor");
 	}
 
-	private void Flags(params int[] keys)
-	{
-		foreach (int k in keys) Press("TenkeyFlag.OnTenkey00", "テンキーマネージャ/" + k);
-	}
-
 	private void Small()
 	{
 		Do("Room01.OnUpDrink");
@@ -72,9 +67,9 @@ public class Stage01Tests : StageTest
 	public void TheFlagsOpenThePinkDoorWithTheOpenerAndCard2()
 	{
 		Do("Room01.OnFlag");
-		Flags(0, 1, 1, 1, 1);
+		Keys("テンキーマネージャ", 0, 1, 1, 1, 1);
 		Assert.False(Saved("旗入力完了"));
-		Flags(0, 1, 1, 0, 1);
+		Keys("テンキーマネージャ", 0, 1, 1, 0, 1);
 		Do("wait 2");
 		Assert.True(Saved("旗入力完了"));
 		Assert.True(Active("桃色ドア開け"));
@@ -108,7 +103,7 @@ public class Stage01Tests : StageTest
 		Do("Room01_03.OnUpGreenDoor", "Room01_03.OnUpGreenDoor");
 		Assert.True(Saved("きのこ使った"));
 		Assert.Equal("緑ドアボタン", Room.GetBgObj.GetBgName);
-		foreach (int k in new[] { 1, 1, 1, 1, 1, 1, 0, 0, 1, 1 }) Press("TenkeyFlag.OnTenkey00", "きのこマネージャ/" + k);
+		Keys("きのこマネージャ", 1, 1, 1, 1, 1, 1, 0, 0, 1, 1);
 		Do("wait 1");
 		Assert.True(Saved("きのこ入力完了"));
 		Assert.True(Active("緑ドア開け"));
@@ -241,7 +236,7 @@ public class Stage01Tests : StageTest
 		Do("anim 茶色ドアエフェクト OnEvent");
 		TakeCard("Room01_01.OnCard01");
 		Do("Room01.OnFlag");
-		Flags(0, 1, 1, 0, 1);
+		Keys("テンキーマネージャ", 0, 1, 1, 0, 1);
 		Do("wait 2", "Room01_03.OnKnife", "UIToolBar.OnUpClose");
 		Small();
 		Reload();

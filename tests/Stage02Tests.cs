@@ -6,11 +6,6 @@ public class Stage02Tests : StageTest
 {
 	public Stage02Tests() : base("Stage02") { }
 
-	private void Keys(string manager, params int[] keys)
-	{
-		foreach (int k in keys) Press("TenkeyFlag.OnTenkey00", manager + "/" + k);
-	}
-
 	private void Clock(string manager, int blue, int red)
 	{
 		Press("ClockMove.OnBtn00", manager + "/0", blue);

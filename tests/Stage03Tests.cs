@@ -6,11 +6,6 @@ public class Stage03Tests : StageTest
 {
 	public Stage03Tests() : base("Stage03") { }
 
-	private void Keys(string manager, params int[] keys)
-	{
-		foreach (int k in keys) Press("TenkeyFlag.OnTenkey00", manager + "/" + k);
-	}
-
 	private void Pick()
 	{
 		Do("Room03.OnCake", "Room03_01.OnCakeUp", "Room03_01.OnCakePic", "UIToolBar.OnUpClose");

@@ -110,7 +110,7 @@ public class Stage04Tests : StageTest
 		Assert.Equal(new[] { "アイテム懐中時計" }, Items);
 
 		Do("Room04.OnTrumpet", "Room04_04.OnTrumpet");
-		foreach (int k in new[] { 2, 2, 0, 1, 1, 2, 2, 0, 1, 2 }) Press("TenkeyFlag.OnTenkey00", "トランペットマネージャ/" + k);
+		Keys("トランペットマネージャ", 2, 2, 0, 1, 1, 2, 2, 0, 1, 2);
 		Do("wait 1");
 		Assert.True(Saved("トランペット入力完了"));
 		Do("Room04_04.OnBottle", "UIToolBar.OnUpClose");

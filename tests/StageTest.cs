@@ -88,6 +88,12 @@ public abstract class StageTest
 		Do(door);
 	}
 
+	/// <summary>Presses the keys of a TenkeyFlag in order.</summary>
+	protected void Keys(string manager, params int[] keys)
+	{
+		foreach (int k in keys) Press("TenkeyFlag.OnTenkey00", manager + "/" + k);
+	}
+
 	protected void Press(string handler, string key, int times = 1)
 	{
 		for (int i = 0; i < times; i++) Do(handler + " " + key, "wait 0.3");
