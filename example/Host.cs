@@ -10,22 +10,13 @@ namespace Example
 {
 	public class Host
 	{
-		/// <summary>Empties the world and the stores, registers the scenes and loads "Home".</summary>
+		/// <summary>A launch of the app: empties the world, keeps what PlayerPrefs holds, registers
+		/// the scenes and loads "Home".</summary>
 		public void Start()
 		{
 			World.Reset();
-			PlayerPrefs.DeleteAll();
 			ResetStatics();
 			Scenes.Register();
-			Load("Home");
-			Settle();
-		}
-
-		/// <summary>Like Start, but keeps what PlayerPrefs holds, as a new launch of the app does.</summary>
-		public void Relaunch()
-		{
-			World.Reset();
-			ResetStatics();
 			Load("Home");
 			Settle();
 		}

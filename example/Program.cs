@@ -1,4 +1,5 @@
-// The start: loads "Home", then runs one command a line from standard input.
+// The start: a launch of the app that loads "Home", then runs one command a line from standard
+// input; the end of the input closes the app.
 using System;
 
 namespace Example
@@ -17,6 +18,7 @@ namespace Example
 				try { Console.WriteLine(host.Execute(line)); }
 				catch (Exception e) { Console.WriteLine("error: " + e.Message); }
 			}
+			UnityEngine.World.Quit();
 		}
 	}
 }

@@ -67,14 +67,24 @@ namespace Example
 		}
 
 		/// <summary>An object of a background or close-up: "name", "-name" starts hidden,
-		/// "~name" starts with its sprite off, "name*" is animated (its clip raises OnEvent and
-		/// OnSystemEvent), "name#Widget" holds a puzzle widget ("#Widget:N" with N faces a dial),
-		/// "name=Handler" runs the handler on a tap.</summary>
+		/// "~name" starts with its sprite off, "!name" with its collider off, "name*" is animated
+		/// (its clip raises OnEvent and OnSystemEvent), "name#Widget" holds a puzzle widget
+		/// ("#Widget:N" with N faces a dial), "name=Handler" runs the handler on a tap
+		/// ("name=Down=Up": on the press and on the release), "PARENT/name" lies under an object
+		/// named before it, "name@FRONT" lies behind FRONT, which takes the touch while it can.</summary>
 		private static T EventObj<T>(string spec, GameObject parent, int layer, float z) where T : IObjEvent
 		{
-			string[] parts = spec.TrimStart('-').Split('=');
-			GameObject go = Placed(parts[0].Split('#')[0].TrimStart('~').TrimEnd('*'), parent, !spec.StartsWith("-"), layer, z);
-			if (parts[0].EndsWith("*"))
+			string[] parts = spec.Split('=');
+			if (parts[0].Contains('/'))
+			{
+				parent = parent.GetComponentsInChildren<Transform>(true).First(t => t.name == parts[0].Split('/')[0]).gameObject;
+				parts[0] = parts[0].Split('/')[1];
+			}
+			string marks = new string(parts[0].TakeWhile(c => "-~!".Contains(c)).ToArray());
+			string[] place = parts[0].Substring(marks.Length).Split('@');
+			GameObject go = Placed(place[0].Split('#')[0].TrimEnd('*'), parent, !marks.Contains('-'), layer, z);
+			if (place.Length > 1) go.transform.position = World.Find(place[1]).transform.position + new Vector3(0f, 0f, 0.5f);
+			if (place[0].Split('#')[0].EndsWith("*"))
 			{
 				go.AddComponent<Animator>();
 				go.AddComponent<AddEventDelegate>();
@@ -83,8 +93,9 @@ namespace Example
 			go.AddComponent<SpriteRenderer>();
 			go.AddComponent<BoxCollider2D>();
 			T obj = go.AddComponent<T>();
-			if (parts.Length > 1) Wire(obj, "upevent", parts[1]);
-			foreach (string widget in parts[0].Split('#').Skip(1)) Widget(go, widget.Split(':')[0], widget.Contains(':') ? int.Parse(widget.Split(':')[1]) : 10);
+			if (parts.Length > 2) Wire(obj, "downevent", parts[1]);
+			if (parts.Length > 1) Wire(obj, "upevent", parts.Last());
+			foreach (string widget in place[0].Split('#').Skip(1)) Widget(go, widget.Split(':')[0], widget.Contains(':') ? int.Parse(widget.Split(':')[1]) : 10);
 			SaveDataToObj save = go.AddComponent<SaveDataToObj>();
 			Set(save, "uni2d", go.GetComponent<SpriteRenderer>());
 			Set(save, "coll2d", go.GetComponent<Collider2D>());
@@ -92,8 +103,8 @@ namespace Example
 			Set(info, "color", Color.white);
 			Set(info, "position", go.transform.localPosition);
 			Set(info, "scale", Vector3.one);
-			Set(info, "isenable", !spec.TrimStart('-').StartsWith("~"));
-			Set(info, "iscoll", true);
+			Set(info, "isenable", !marks.Contains('~'));
+			Set(info, "iscoll", !marks.Contains('!'));
 			Set(save, "initinfo", info);
 			return obj;
 		}
@@ -130,6 +141,7 @@ namespace Example
 			foreach (string line in closeups.Concat(new[] { "ドリンク選択: ドリンクはい=DrinkCookie.OnYes ドリンクいいえ=DrinkCookie.OnNo", "クッキー選択: クッキーはい=DrinkCookie.OnYes クッキーいいえ=DrinkCookie.OnNo" }))
 			{
 				GameObject up = Add<UpObj>(line.Split(':')[0], upmanager.gameObject).gameObject;
+				up.layer = UpLayer;
 				foreach (string spec in line.Substring(line.IndexOf(':') + 1).Split(' ', StringSplitOptions.RemoveEmptyEntries))
 					if (spec.StartsWith("#")) Widget(up, spec.Substring(1));
 					else EventObj<UpObjEvent>(spec, up, UpLayer, -1f);
@@ -156,19 +168,29 @@ namespace Example
 			return room;
 		}
 
-		/// <summary>A puzzle widget: its keys ("0", "1", … each with a collider and a pushed
-		/// look "0押"), the hands that its keys turn, and the faces of each dial (the first
+		/// <summary>A puzzle widget: its keys ("0", "1", … after the numbers of its key handlers,
+		/// the OK button after the dials), each an event object on the widget's layer wired to its
+		/// handler (on the press, and its release handler on the release, where it has one), with a
+		/// pushed look "0押"; the hands that its keys turn, and the faces of each dial (the first
 		/// shown).</summary>
 		public static void Widget(GameObject go, string typename, int faces = 10)
 		{
 			Component widget = go.AddComponent(typeof(BaseGameManager).Assembly.GetType(typename));
 			if (widget is UITweener tween) tween.enabled = false;
-			int keys = widget.GetType().GetMethods().Select(m => System.Text.RegularExpressions.Regex.Match(m.Name, @"^On(Tenkey|Btn)(\d\d)$"))
-				.Where(m => m.Success).Select(m => int.Parse(m.Groups[2].Value)).DefaultIfEmpty(-1).Max() + 1;
-			// An OK button is the key after the dials.
-			if (widget.GetType().GetMethods().Any(m => m.Name.StartsWith("OnOk"))) keys++;
-			var keyobjs = Enumerable.Range(0, keys).Select(i => Placed(i.ToString(), go, true, go.layer, -2f)).ToList();
-			keyobjs.ForEach(k => k.AddComponent<BoxCollider2D>());
+			var handlers = widget.GetType().GetMethods().Select(m => System.Text.RegularExpressions.Regex.Match(m.Name, @"^On(Tenkey|Btn|Cake)(\d\d)$"))
+				.Where(m => m.Success).ToDictionary(m => int.Parse(m.Groups[2].Value), m => m.Value);
+			if (widget.GetType().GetMethods().FirstOrDefault(m => m.Name.StartsWith("OnOk")) is MethodInfo ok) handlers[handlers.Keys.DefaultIfEmpty(-1).Max() + 1] = ok.Name;
+			Type keytype = go.GetComponent<IObjEvent>()?.GetType() ?? typeof(UpObjEvent);
+			var keyobjs = handlers.Keys.OrderBy(i => i).Select(i => Placed(i.ToString(), go, true, go.layer, -2f)).ToList();
+			foreach (GameObject key in keyobjs)
+			{
+				key.AddComponent<BoxCollider2D>();
+				string handler = handlers[int.Parse(key.name)], release = "Release" + handler.Substring(2);
+				var ev = (IObjEvent)key.AddComponent(keytype);
+				bool released = widget.GetType().GetMethod(release) != null;
+				if (released) Wire(ev, "downevent", typename + "." + handler);
+				Wire(ev, "upevent", typename + "." + (released ? release : handler));
+			}
 			foreach (FieldInfo f in widget.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
 			{
 				if (f.Name == "cols") f.SetValue(widget, keyobjs.Select(k => k.GetComponent<Collider2D>()).ToList());

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using EscapeSystem;
 using Example;
@@ -10,7 +12,7 @@ public class HomeTests
 {
 	private readonly Host host = new Host();
 
-	public HomeTests() => host.Start();
+	public HomeTests() => host.StartClean();
 
 	[Fact]
 	public void TitleBootsAfterTheFadeWithThePackagePageClosed()
@@ -39,7 +41,7 @@ public class HomeTests
 		SaveDataUtility.Load();
 		SaveDataUtility.SetBool("カード01ゲット", true);
 		SaveDataUtility.Flush();
-		host.Relaunch();
+		host.Start();
 
 		host.Execute("call Home.GameStart");
 		Assert.True(host.Find("ResetKakunin").activeSelf);
@@ -75,5 +77,36 @@ public class HomeTests
 		host.Settle();
 		Assert.Equal(new[] { "Select" }, World.LoadedScenes);
 		Assert.False(PlayerPrefs.HasKey("初回起動した"));
+	}
+
+	// One launch of the program on the given input.
+	private static string Launch(string input)
+	{
+		TextWriter console = Console.Out;
+		var output = new StringWriter();
+		Console.SetIn(new StringReader(input));
+		Console.SetOut(output);
+		try { Program.Main(); }
+		finally { Console.SetOut(console); }
+		return output.ToString();
+	}
+
+	[Fact]
+	public void ALaunchResumesWhatTheLastLeftWhenItsInputEnded()
+	{
+		string file = Path.GetTempFileName();
+		Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", file);
+		try
+		{
+			Launch("call Home.GameStart\ntap ベースソファ\ntap クッション\ntap 茶色鍵\n");
+			string second = Launch("call Home.GameStart\ncall Home.OnNoBtn\ncall Home.StageSelect\ncall UISceneLevel.OnScene Stage01\nshow\n");
+			Assert.Contains("shown: ResetKakunin", second);
+			Assert.Contains("items: アイテム茶色鍵", second);
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", null);
+			File.Delete(file);
+		}
 	}
 }

@@ -7,7 +7,7 @@ public class SelectAndResultTests
 {
 	private readonly Host host = new Host();
 
-	public SelectAndResultTests() => host.Start();
+	public SelectAndResultTests() => host.StartClean();
 
 	private void OpenSelect() => host.Execute("call Home.StageSelect");
 

@@ -51,7 +51,7 @@ public class ServicesTests
 {
 	private readonly Host host = new Host();
 
-	public ServicesTests() => host.Start();
+	public ServicesTests() => host.StartClean();
 
 	// Frames go on in real time until the reply has come.
 	private void WaitFor(Func<bool> done)

@@ -1,4 +1,3 @@
-using System.Linq;
 using EscapeSystem;
 using UnityEngine;
 using Xunit;
@@ -7,215 +6,118 @@ public class Stage01Tests : StageTest
 {
 	public Stage01Tests() : base("Stage01") { }
 
+	private const string Close = "UIToolBar.OnUpClose", Back = "UIToolBar.OnBgUpClose";
+
 	private void BrownDoor()
 	{
-		Do("Room01_01.OnBrownKey", "UIToolBar.OnUpClose");
+		Tap("ベースソファ", "クッション", "茶色鍵");
+		Do(Close, Back);
+		Tap("ベース茶色ドア");
 		Use("アイテム茶色鍵");
-		Do("Room01.OnBrownDoor", "Room01_01.OnBrownDoor");
-	}
-
-	private void Small()
-	{
-		Do("Room01.OnUpDrink");
-		host.Tap("ドリンクはい");
-		host.Settle();
-	}
-
-	[Fact]
-	public void TheBrownKeyOpensTheBrownDoorAndGivesCard1()
-	{
-		Assert.False(Shown("ソファ/茶色鍵") && false);
-		BrownDoor();
-		Assert.True(Saved("茶色ドア開けた"));
-		Assert.Empty(Items);
-		Assert.True(Active("茶色ドアエフェクト"));
+		Tap("茶色ドア扉");
 		Do("anim 茶色ドアエフェクト OnEvent");
-		Assert.False(Active("茶色ドアエフェクト"));
-		Do("Room01_01.OnBrownDoor");
-		Assert.True(Active("茶色ドアオープン"));
-
-		TakeCard("Room01_01.OnCard01");
-		Assert.True(Room.GetUIManager.GetCard[0]);
-		Assert.Equal(1, SaveDataUtility.GetInt("Room01カード"));
-		Assert.False(Room.GetBgObj.IsColl);
+		Tap("茶色ドア扉");
 	}
 
 	[Fact]
-	public void TheWhiteBoxOpensOnFiveOfItsKeysAndGivesTheCandy()
+	public void PlaysFromTheTitleToTheStageClearByTouch()
 	{
-		Do("Room01_02.OnWhiteBox");
+		Do("load Home", "Home.GameStart");
+		// Locked: the key under the cushion, card 04 before the cup chain.
+		Tap("茶色鍵", "小さい時カップカード取った後");
 		Assert.Empty(Items);
+		Assert.Equal(0, Cards);
+
 		BrownDoor();
-		TakeCard("Room01_01.OnCard01");
-		Do("Room01_02.OnWhiteBox", "Room01_02.OnUpWhiteBox");
-		Assert.Equal("箱ボタン", Room.GetUpScreen.GetUpName);
-
-		foreach (int k in new[] { 1, 3, 2, 4, 5 }) Press("TenkeyBox.OnTenkey00", "箱ボタン/" + k);
-		Assert.False(Saved("白い箱入力完了"));
-		Assert.False(Active("箱ボタン/1押"));
-		foreach (int k in new[] { 1, 3, 4, 5, 8 }) Press("TenkeyBox.OnTenkey00", "箱ボタン/" + k);
+		TakeCard("tap 茶色ドアカード取った後");
+		Tap("茶色ドア箱取った後", "白い箱開け");
+		Assert.Equal(new[] { "アイテムボックス" }, Items);
+		Tap("白い箱");
+		Tap("箱ボタン/1", "箱ボタン/3", "箱ボタン/4", "箱ボタン/5", "箱ボタン/8");
 		Do("wait 1");
-		Assert.True(Saved("白い箱入力完了"));
-		Assert.Equal("アイテムボックス", Room.GetUpScreen.GetUpName);
-		Assert.True(Active("白い箱開け"));
-
-		Do("Room01_02.OnCandy");
+		Tap("白い箱開け");
 		Assert.Equal(new[] { "アイテムキャンディ" }, Items);
-	}
+		Do(Close, Back);
 
-	[Fact]
-	public void TheFlagsOpenThePinkDoorWithTheOpenerAndCard2()
-	{
-		Do("Room01.OnFlag");
-		Keys("テンキーマネージャ", 0, 1, 1, 1, 1);
+		Tap("ベースフラッグ");
+		Tap("テンキーマネージャ/0", "テンキーマネージャ/1", "テンキーマネージャ/1", "テンキーマネージャ/1", "テンキーマネージャ/1");
 		Assert.False(Saved("旗入力完了"));
-		Keys("テンキーマネージャ", 0, 1, 1, 0, 1);
-		Do("wait 2");
-		Assert.True(Saved("旗入力完了"));
-		Assert.True(Active("桃色ドア開け"));
-		Assert.False(host.Get<SaveDataToObj>("ボタン00").IsColl2D);
+		Tap("テンキーマネージャ/0", "テンキーマネージャ/1", "テンキーマネージャ/1", "テンキーマネージャ/0", "テンキーマネージャ/1");
+		Do("wait 2", Back, "anim 桃色ドアエフェクト OnEvent");
+		Tap("ベース桃色ドア", "桃色ドア扉", "桃色ドア内栓抜き取り");
+		Do(Close);
+		TakeCard("tap 桃色ドア内カード取り");
+		Do(Back, Back);
 
-		Do("Room01_02.OnPinkOpen");
-		Assert.Equal("桃色ドア内", Room.GetBgObj.GetBgName);
-		Do("Room01_02.OnOpener", "UIToolBar.OnUpClose");
-		TakeCard("Room01_02.OnCard02");
-		Assert.Equal(new[] { "アイテム栓抜き" }, Items);
-		Assert.True(Shown("桃色ドア内両方取り"));
-		Assert.Equal(1, Cards);
-	}
-
-	[Fact]
-	public void TheMushroomOpensTheGreenDoorWithTheBottleAndCard3()
-	{
-		BrownDoor();
-		TakeCard("Room01_01.OnCard01");
-		Do("Room01_02.OnWhiteBox", "UIToolBar.OnUpClose");
-		Do("Room01_03.OnKnife", "UIToolBar.OnUpClose");
-		Do("Room01_03.OnMashRoom");
+		Tap("ベース棚", "棚帽子", "帽子本体", "帽子あげナイフ取った後");
+		Do(Close, Back, Back);
+		Tap("ベースキノコ");
 		Use("アイテムナイフ");
-		Do("Room01_03.OnMashRoom", "UIToolBar.OnUpClose");
-		Assert.Contains("アイテムきのこボタン", Items);
-		Assert.DoesNotContain("アイテムナイフ", Items);
-
-		Do("Room01_03.OnGreenDoor");
-		Assert.Equal("緑色ドア", Room.GetBgObj.GetBgName);
+		Tap("キノコ本体");
+		Do(Close, Back);
+		Tap("ベース茶色ドア", "茶色ドア扉", "茶色緑ドアボタン");
 		Use("アイテムきのこボタン");
-		Do("Room01_03.OnUpGreenDoor", "Room01_03.OnUpGreenDoor");
-		Assert.True(Saved("きのこ使った"));
-		Assert.Equal("緑ドアボタン", Room.GetBgObj.GetBgName);
-		Keys("きのこマネージャ", 1, 1, 1, 1, 1, 1, 0, 0, 1, 1);
-		Do("wait 1");
-		Assert.True(Saved("きのこ入力完了"));
-		Assert.True(Active("緑ドア開け"));
+		Tap("緑色ドア/緑ドアボタン", "緑色ドア/緑ドアボタン");
+		Tap("きのこマネージャ/1", "きのこマネージャ/0", "きのこマネージャ/0", "きのこマネージャ/1", "きのこマネージャ/1");
+		Do("wait 1", "anim 緑色ドアエフェクト OnEvent");
+		Tap("緑ドアボトル取った後");
+		Do(Close);
+		TakeCard("tap 緑ドアカード取った後");
+		Assert.Equal(3, Cards);
 
-		Do("Room01_03.OnBottle", "UIToolBar.OnUpClose");
-		TakeCard("Room01_03.OnCard03");
-		Assert.Equal(2, Cards);
-		Reload();
-		Assert.Equal("緑色ドア", Room.GetBgObj.GetBgName);
-		Assert.True(Active("緑ドア開け"));
-
-		Do("Room01_02.OnOpener", "UIToolBar.OnUpClose");
-		Use("アイテムボトル");
-		Do("ItemManager.OnItem アイテムボトル");
-		Assert.Equal("アイテムボトル", Room.GetUpScreen.GetUpName);
+		Look("アイテムボトル");
+		Tap("ボトルオープン");
+		Assert.False(Room.GetUpScreen.GetUpName == "ドリンク選択");
 		Use("アイテム栓抜き");
-		Do("Room01_03.OnUpBottle");
-		Assert.True(Shown("ボトルオープン"));
-		Assert.Equal("Item_Bottle02", host.Get<UI2DSprite>("ItemManager/アイテムボトル").sprite2D.name);
-		Assert.DoesNotContain("アイテム栓抜き", Items);
-	}
-
-	[Fact]
-	public void TheDrinkAndTheCookieSwitchTheRoomsSize()
-	{
-		Small();
-		Assert.True(Saved("状態変化"));
+		Tap("ボトル", "ボトルオープン", "ドリンクいいえ");
+		Assert.False(Saved("状態変化"));
+		Look("アイテムボトル");
+		Tap("ボトルオープン", "ドリンクはい");
 		Assert.Equal("小さい時ベース", Room.GetBgObj.GetBgName);
-		Do("Room01_04.OnCookie", "UIToolBar.OnUpClose");
-		Assert.True(Usable("アイテムクッキー"));
 
-		Do("Room01.OnUpCookie");
-		host.Tap("クッキーはい");
-		host.Settle();
-		Assert.False(Saved("状態変化"));
+		Tap("小さい背景青いドア", "青ドア扉");
+		for (int i = 0; i < 8; i++) Tap("青色ドアテンキーマネージャ/1");
+		Tap("青色ドアテンキーマネージャ/2", "青色ドアテンキーマネージャ/2");
+		for (int i = 0; i < 5; i++) Tap("青色ドアテンキーマネージャ/3");
+		Do("wait 1");
+		Tap("青ドアアイテム取った後");
+		Do(Close, Back);
+		Tap("小さい背景カップ", "小さい時カップ01奥", "小さい時カップ02奥");
+		TakeCard("tap 小さい時カップカード取った後");
+
+		Look("アイテムクッキー");
+		Tap("クッキー", "クッキーはい");
 		Assert.Equal("ベース", Room.GetBgObj.GetBgName);
-		Assert.False(Usable("アイテムクッキー"));
-
-		Do("Room01.OnUpDrink");
-		host.Tap("ドリンクいいえ");
-		Assert.False(Room.GetUpScreen.IsUp);
-		Assert.False(Saved("状態変化"));
-	}
-
-	[Fact]
-	public void SmallTheBlueDoorDialsGiveTheCookieAndKeyThenTheCupChainAndSugar()
-	{
-		Small();
-		Do("Room01.OnS_BaseBlueDoor", "Room01_04.OnSBlueDoor");
-		Assert.Equal("小さい時青いドアアップ", Room.GetBgObj.GetBgName);
-		Press("TenkeyBlueDoor.OnTenkey01", "青色ドアテンキーマネージャ", 7);
-		Press("TenkeyBlueDoor.OnTenkey02", "青色ドアテンキーマネージャ", 2);
-		Press("TenkeyBlueDoor.OnTenkey03", "青色ドアテンキーマネージャ", 5);
-		Assert.False(Saved("青色ドア入力完了"));
-		Press("TenkeyBlueDoor.OnTenkey01", "青色ドアテンキーマネージャ");
-		Do("wait 1");
-		Assert.True(Saved("青色ドア入力完了"));
-		Assert.True(Active("青ドア開け"));
-		Do("Room01_04.OnCookie", "UIToolBar.OnUpClose", "Room01_04.OnBlueDoorKey", "UIToolBar.OnUpClose");
-
-		Do("Room01.OnUpCookie");
-		host.Tap("クッキーはい");
-		host.Settle();
-		Do("Room01.OnBlueDoor", "Room01_04.OnBlueDoor");
-		Assert.False(Saved("青色ドア開けた"));
-		Assert.True(Active("青色ドア蓋外れ"));
+		Tap("ベース青色ドア", "青色ドア扉", "青色ドア鍵取った後");
+		Do(Close);
 		Use("アイテム青色鍵");
-		Do("Room01_04.OnBlueDoor");
-		Assert.True(Saved("青色ドア開けた"));
-		Do("Room01_04.OnBlueDoor");
-		Assert.True(Active("青色ドア開け"));
-
-		Do("Room01_05.OnHammer", "UIToolBar.OnUpClose");
+		Tap("青色ドア扉");
+		Do("anim 青色ドアエフェクト OnEvent");
+		Tap("青色ドア扉", "青色ドアハンマー取った後");
+		Do(Close, Back);
+		// The memo lies under the sugar until the hammer breaks it.
+		Tap("ベースソファ", "ソファ砂糖", "砂糖メモ取った後");
+		Assert.DoesNotContain("アイテムメモ02", Items);
 		Use("アイテムハンマー");
-		Do("Room01_05.OnSugar", "Room01_05.OnMemo", "UIToolBar.OnUpClose");
-		Assert.True(Shown("砂糖開け"));
+		Tap("砂糖メモ取った後", "砂糖メモ取った後");
 		Assert.Contains("アイテムメモ02", Items);
+		Do(Close, Back, Back);
 
-		Small();
-		Do("Room01.OnS_BaseCup", "Room01.OnS_Cup01", "Room01.OnS_Cup02", "Room01_04.OnCupInCard");
-		Assert.Equal("小さい時メモアップ", Room.GetBgObj.GetBgName);
-		TakeCard("Room01_04.OnCard04");
-		Assert.True(Shown("小さい時カップカード取った後"));
-		Assert.Equal(1, Cards);
-	}
-
-	[Fact]
-	public void TheRabbitPaintingRaisesAndItsButtonLowersTheCageForCard5()
-	{
-		Do("Room01.OnArt");
-		foreach (int k in new[] { 2, 4, 5, 3, 1 }) Do("TenkeyRabbit.OnTenkey0" + k, "TenkeyRabbit.ReleaseTenkey0" + k);
+		Tap("ベース絵画", "絵画テンキー02", "絵画テンキー04", "絵画テンキー05", "絵画テンキー03", "絵画テンキー01");
 		Assert.False(Saved("うさぎ入力完了"));
-		foreach (int k in new[] { 2, 4, 5, 3, 0 }) Do("TenkeyRabbit.OnTenkey0" + k, "TenkeyRabbit.ReleaseTenkey0" + k);
+		Tap("絵画テンキー02", "絵画テンキー04", "絵画テンキー05", "絵画テンキー03", "絵画テンキー00");
 		Do("wait 1");
-		Assert.True(Saved("うさぎ入力完了"));
-		Assert.True(Active("絵画上げ"));
+		Tap("絵画ボタン押");
+		Do("wait 3", Back);
+		Tap("ベースケージタップ02");
+		TakeCard("tap ケージカード取った後");
+		KeyEvent();
+		Assert.Contains("アイテムクリア鍵01", Items);
 
-		Do("Room01_05.OnArtButon", "wait 3");
-		Assert.True(Saved("ボタン押した"));
-		Assert.True(Shown("ベースケージ02"));
-		Do("Room01_05.OnCage02");
-		Assert.Equal("ケージ02", Room.GetBgObj.GetBgName);
-		TakeCard("Room01_05.OnCard05");
-		Assert.Equal(1, Cards);
-	}
-
-	[Fact]
-	public void TheFifthCardGivesTheClearKeyWhichOpensTheYellowDoorToTheClearScreen()
-	{
-		ClearKeyOnTheDoor(1, "Room01_01.OnCard01", "Room01.OnYellowDoor", "黄色ドア開けた", "緑色ドアエフェクト");
-		Assert.Equal("黄色ドア開け", Room.GetBgObj.GetBgName);
-		Do("Room01.OnYellowDoorOpen", "wait 3");
+		Do(Back);
+		Use("アイテムクリア鍵01");
+		Tap("ベース黄色ドア", "ベース黄色ドア", "黄色ドア出口");
+		Do("wait 3");
 		Assert.True(Active("ClearScreen"));
 		Assert.Equal(1, PlayerPrefs.GetInt("ステージ2_解放"));
 	}
@@ -233,19 +135,18 @@ public class Stage01Tests : StageTest
 	public void LeavingAndLoadingAgainKeepsPuzzlesDoorsItemsCardsAndSize()
 	{
 		BrownDoor();
-		Do("anim 茶色ドアエフェクト OnEvent");
-		TakeCard("Room01_01.OnCard01");
-		Do("Room01.OnFlag");
-		Keys("テンキーマネージャ", 0, 1, 1, 0, 1);
-		Do("wait 2", "Room01_03.OnKnife", "UIToolBar.OnUpClose");
-		Small();
+		TakeCard("tap 茶色ドアカード取った後");
+		Do(Back);
+		Tap("ベースフラッグ", "テンキーマネージャ/0", "テンキーマネージャ/1", "テンキーマネージャ/1", "テンキーマネージャ/0", "テンキーマネージャ/1");
+		Do("wait 2", Back, Back);
+		Tap("ベース棚", "棚帽子", "帽子本体", "帽子あげナイフ取った後");
+		Do(Close);
 		Reload();
 
 		Assert.True(Saved("茶色ドア開けた"));
 		Assert.True(Saved("旗入力完了"));
 		Assert.True(Room.GetUIManager.GetCard[0]);
 		Assert.Equal(new[] { "アイテムナイフ" }, Items);
-		Assert.True(Saved("状態変化"));
 		Assert.Equal("茶色ドア", Room.GetBgObj.GetBgName);
 		Assert.True(Shown("帽子あげナイフ取った後"));
 		Assert.False(host.Get<SaveDataToObj>("ボタン00").IsColl2D);

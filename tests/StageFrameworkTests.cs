@@ -11,7 +11,7 @@ public class StageFrameworkTests
 
 	public StageFrameworkTests()
 	{
-		host.Start();
+		host.StartClean();
 		host.Execute("load Stage00");
 		host.Wait(1f);
 	}

@@ -3,6 +3,16 @@ using EscapeSystem;
 using Example;
 using UnityEngine;
 
+public static class Launch
+{
+	/// <summary>A launch on an empty store.</summary>
+	public static void StartClean(this Host host)
+	{
+		PlayerPrefs.DeleteAll();
+		host.Start();
+	}
+}
+
 /// <summary>Plays a stage through the host as the player would.</summary>
 public abstract class StageTest
 {
@@ -12,7 +22,7 @@ public abstract class StageTest
 	protected StageTest(string stage)
 	{
 		this.stage = stage;
-		host.Start();
+		host.StartClean();
 		Do("load " + stage);
 	}
 
@@ -21,6 +31,12 @@ public abstract class StageTest
 	protected void Do(params string[] lines)
 	{
 		foreach (string line in lines) host.Execute(line.Split(' ')[0].Contains('.') ? "call " + line : line);
+	}
+
+	/// <summary>Touches each object in turn, as the player taps them.</summary>
+	protected void Tap(params string[] objects)
+	{
+		foreach (string obj in objects) Do("tap " + obj);
 	}
 
 	protected void Reload()
@@ -37,6 +53,13 @@ public abstract class StageTest
 	protected void Use(string item)
 	{
 		if (!Session.GetBoolean(item)) Do("ItemManager.OnItem " + item);
+	}
+
+	/// <summary>The item's close-up: the item selected, then touched again.</summary>
+	protected void Look(string item)
+	{
+		Use(item);
+		Do("ItemManager.OnItem " + item);
 	}
 
 	protected bool Active(string path) => host.Find(path).activeSelf;

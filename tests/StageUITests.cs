@@ -14,7 +14,7 @@ public class StageUITests
 
 	public StageUITests()
 	{
-		host.Start();
+		host.StartClean();
 		host.Execute("load Stage00");
 		host.Wait(1f);
 	}

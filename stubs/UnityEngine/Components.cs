@@ -168,7 +168,8 @@ namespace UnityEngine
 		public void Dispose() { }
 	}
 
-	/// <summary>A key-value store kept in the file that UNITY_PLAYERPREFS names, or in memory.</summary>
+	/// <summary>A key-value store kept in the file that UNITY_PLAYERPREFS names (read again at each
+	/// launch; an empty file is an empty store), or in memory.</summary>
 	public static class PlayerPrefs
 	{
 		private static Dictionary<string, string> values;
@@ -182,11 +183,16 @@ namespace UnityEngine
 				if (values == null)
 				{
 					values = new Dictionary<string, string>();
-					if (Path != null && System.IO.File.Exists(Path))
+					if (Path != null && System.IO.File.Exists(Path) && new System.IO.FileInfo(Path).Length > 0)
 						values = System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, string>>(System.IO.File.ReadAllText(Path));
 				}
 				return values;
 			}
+		}
+
+		internal static void Launch()
+		{
+			if (Path != null) values = null;
 		}
 
 		private static void Set(string key, string value)

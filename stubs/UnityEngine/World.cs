@@ -45,11 +45,12 @@ namespace UnityEngine
 		/// <summary>Registers what a scene holds, as a scene file would.</summary>
 		public static void RegisterScene(string name, Action builder) => builders[name] = builder;
 
-		/// <summary>Empties the world: every object, scene, coroutine and the clock.</summary>
+		/// <summary>Empties the world as a new launch of the app finds it: the objects of the last
+		/// one are gone without a message, and so are the scenes, coroutines and the clock.</summary>
 		public static void Reset()
 		{
-			foreach (SceneData s in scenes.Append(DontDestroyScene).ToList())
-				foreach (GameObject g in s.roots.ToList()) g.DestroyTree();
+			foreach (Object o in Objects.SelectMany(g => g.components.Append<Object>(g)).ToList()) o.destroyed = true;
+			DontDestroyScene.roots.Clear();
 			scenes.Clear();
 			pendingstart.Clear();
 			coroutines.Clear();
@@ -57,6 +58,7 @@ namespace UnityEngine
 			Time = 0f;
 			FrameCount = 0;
 			Input.Clear();
+			PlayerPrefs.Launch();
 		}
 
 		internal static void LoadScene(string name, bool additive, AsyncOperation op)
