@@ -111,10 +111,16 @@ public abstract class StageTest
 		Do(door);
 	}
 
-	/// <summary>Presses the keys of a TenkeyFlag in order.</summary>
-	protected void Keys(string manager, params int[] keys)
+	/// <summary>Presses the keys of a keypad in order.</summary>
+	protected void Keys(string keypad, params int[] keys)
 	{
-		foreach (int k in keys) Press("TenkeyFlag.OnTenkey00", manager + "/" + k);
+		foreach (int k in keys) Press(keypad + "/" + k);
+	}
+
+	/// <summary>Taps a key, then waits for it to come back up.</summary>
+	protected void Press(string key, int times = 1)
+	{
+		for (int i = 0; i < times; i++) Do("tap " + key, "wait 0.3");
 	}
 
 	protected void Press(string handler, string key, int times = 1)
