@@ -133,7 +133,7 @@ namespace Example
 		{
 			string[] path = name.Split('/');
 			GameObject found = path.Length == 1 ? World.Find(name)
-				: World.Objects.Where(g => g.name == path[0]).SelectMany(g => g.GetComponentsInChildren<Transform>(true)).FirstOrDefault(t => t.name == path[1])?.gameObject;
+				: World.Objects.Where(g => g.name == path[0]).SelectMany(g => g.GetComponentsInChildren<Transform>(true).Skip(1)).FirstOrDefault(t => t.name == path[1])?.gameObject;
 			return found ?? throw new ArgumentException("no object " + name);
 		}
 

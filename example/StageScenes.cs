@@ -77,7 +77,7 @@ namespace Example
 			string[] parts = spec.Split('=');
 			if (parts[0].Contains('/'))
 			{
-				parent = parent.GetComponentsInChildren<Transform>(true).First(t => t.name == parts[0].Split('/')[0]).gameObject;
+				parent = parent.GetComponentsInChildren<Transform>(true).Skip(1).First(t => t.name == parts[0].Split('/')[0]).gameObject;
 				parts[0] = parts[0].Split('/')[1];
 			}
 			string marks = new string(parts[0].TakeWhile(c => "-~!".Contains(c)).ToArray());

@@ -6,8 +6,6 @@ public class Stage01Tests : StageTest
 {
 	public Stage01Tests() : base("Stage01") { }
 
-	private const string Close = "UIToolBar.OnUpClose", Back = "UIToolBar.OnBgUpClose";
-
 	private void BrownDoor()
 	{
 		Tap("ベースソファ", "クッション", "茶色鍵");

@@ -6,8 +6,6 @@ public class Stage02Tests : StageTest
 {
 	public Stage02Tests() : base("Stage02") { }
 
-	private const string Close = "UIToolBar.OnUpClose", Back = "UIToolBar.OnBgUpClose";
-
 	private void BoxA()
 	{
 		Tap("ベース宝箱A", "宝箱A蓋");
@@ -49,8 +47,8 @@ public class Stage02Tests : StageTest
 		Do("wait 1", Back, Back);
 		Assert.True(Saved("ポッド使用"));
 
-		Look("アイテムクッキー");
-		Tap("クッキー", "クッキーはい", "大きい時ベース木", "大きい時木幹", "木の扉", "人参取った後");
+		Size("アイテムクッキー", "クッキーはい");
+		Tap("大きい時ベース木", "大きい時木幹", "木の扉", "人参取った後");
 		Assert.Empty(Room.GetUpScreen.GetUpName);
 		Tap("アップボトル取った後");
 		Do(Close);
@@ -58,8 +56,7 @@ public class Stage02Tests : StageTest
 		Do(Close, Back, Back);
 		Tap("大きい時ベースシャンデリア");
 		TakeCard("tap 3枚目カード取った後");
-		Look("アイテムボトル02");
-		Tap("ボトル", "ドリンクはい");
+		Size("アイテムボトル02", "ドリンクはい");
 		Assert.Equal("ベース", Room.GetBgObj.GetBgName);
 
 		Tap("ベース時計", "時計左前");
@@ -111,8 +108,7 @@ public class Stage02Tests : StageTest
 	{
 		BoxA();
 		Do(Back);
-		Look("アイテムクッキー");
-		Tap("クッキー", "クッキーはい");
+		Size("アイテムクッキー", "クッキーはい");
 		SaveDataUtility.SetInt("Room02カード", 5);
 		Reload();
 		Assert.True(Saved("宝箱入力完了"));

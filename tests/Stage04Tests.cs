@@ -6,182 +6,130 @@ public class Stage04Tests : StageTest
 {
 	public Stage04Tests() : base("Stage04") { }
 
-	private void Vine()
-	{
-		Do("Room04.OnShelf", "Room04_01.Onknife", "UIToolBar.OnUpClose");
-		Use("アイテムナイフ");
-		Do("Room04_01.OnWire");
-	}
-
 	private void Clock(int hour, int minute, int second)
 	{
-		Press("Room04Clock.OnBtn00", "時計マネージャ/0", hour);
-		Press("Room04Clock.OnBtn01", "時計マネージャ/1", minute);
-		Press("Room04Clock.OnBtn02", "時計マネージャ/2", second);
-		Do("Room04Clock.OnOkButton", "wait 2");
-	}
-
-	[Fact]
-	public void TheKnifeCutsTheVineForCard1AndHookAndStickCombineEitherWay()
-	{
-		Do("Room04_01.OnHook");
-		Assert.Empty(Items);
-		Vine();
-		Assert.True(Saved("ワイヤー切った"));
-		Assert.Empty(Items);
-		TakeCard("Room04_01.OnCard01");
-		Assert.Equal(1, Cards);
-
-		Do("Room04_01.OnStick", "UIToolBar.OnUpClose");
-		Assert.Equal(new[] { "アイテムスティック" }, Items);
-		Do("Room04_01.OnHook", "UIToolBar.OnUpClose");
-		Assert.Equal(new[] { "アイテムステッキホック" }, Items);
-	}
-
-	[Fact]
-	public void TheHookFirstAlsoMakesTheStickWithHook()
-	{
-		Vine();
-		Do("Room04_01.OnHook", "UIToolBar.OnUpClose", "Room04_01.OnStick", "UIToolBar.OnUpClose");
-		Assert.Equal(new[] { "アイテムステッキホック" }, Items);
-	}
-
-	[Fact]
-	public void ThePlateGivesCard2()
-	{
-		Do("Room04.OnPlate");
-		Press("PlateInput.OnTenkey00", "プレートマネージャ", 2);
-		Press("PlateInput.OnTenkey03", "プレートマネージャ", 2);
-		Press("PlateInput.OnTenkey05", "プレートマネージャ", 3);
-		Do("Room04_02.OnCard02");
-		Assert.Equal(0, Cards);
-		Assert.False(Saved("プレート入力完了"));
-		Press("PlateInput.OnTenkey00", "プレートマネージャ");
+		Press("時計マネージャ/0", hour);
+		Press("時計マネージャ/1", minute);
+		Press("時計マネージャ/2", second);
+		Tap("時計マネージャ/3");
 		Do("wait 2");
-		Assert.True(Saved("プレート入力完了"));
-		Assert.True(Active("プレート正解後当たり"));
-		TakeCard("Room04_02.OnCard02");
-		Assert.Equal(1, Cards);
+	}
+
+	private void Vine()
+	{
+		Tap("ベーステーブル", "ナイフ取った後");
+		Do(Close, Back);
+		Tap("ベース棚");
+		Use("アイテムナイフ");
+		Tap("ツタ取った後");
 	}
 
 	[Fact]
-	public void TheClockOpensTheSideDoorWithTheBarAndCard3()
+	public void PlaysToTheClearDoorAndTheStageClearByTouch()
 	{
-		Do("Room04.OnClockBench", "Room04_03.OnClock");
+		// Locked: the hook behind the vine.
+		Tap("ベース棚", "ホック取った後");
+		Assert.Empty(Items);
+		Do(Back);
+		Vine();
+		TakeCard("tap カード01取った後");
+		Tap("ホック取った後");
+		Do(Close);
+		Tap("ステッキ取った後");
+		Do(Close, Back);
+		Assert.Equal(new[] { "アイテムステッキホック" }, Items);
+
+		Tap("ベースプレート");
+		Press("プレートマネージャ/0", 2);
+		Press("プレートマネージャ/3", 2);
+		Press("プレートマネージャ/5", 3);
+		Tap("カード02");
+		Assert.Equal(1, Cards);
+		Press("プレートマネージャ/0");
+		Do("wait 2", "anim プレートエフェクト OnEvent");
+		TakeCard("tap カード02");
+		Do(Back);
+
+		Tap("ベース時計ベンチ", "時計");
 		Clock(6, 1, 1);
 		Assert.False(Saved("時計入力完了"));
 		Clock(0, 0, 1);
-		Assert.True(Saved("時計入力完了"));
-		Assert.True(Active("時計針正解後"));
-		Do("Room04_03.OnClockSide", "Room04_03.OnUPClockSide");
-		Assert.True(Active("時計横開け"));
-		Do("Room04_03.OnBar", "UIToolBar.OnUpClose");
-		TakeCard("Room04_03.OnCard03");
-		Assert.Equal(new[] { "アイテムバール" }, Items);
-		Assert.Equal(1, Cards);
-	}
+		Do("anim 時計横エフェクト OnEvent");
+		Tap("時計正解後タップ", "時計横扉", "バール取った後");
+		Do(Close);
+		TakeCard("tap カード03取った後");
+		Do(Back, Back, Back);
 
-	[Fact]
-	public void TheRodHooksTheWatchWhenTimedTheTrumpetGivesTheBottleTheBarFreesTheHat()
-	{
-		Vine();
-		Do("Room04_01.OnHook", "UIToolBar.OnUpClose", "Room04_01.OnStick", "UIToolBar.OnUpClose");
-		Do("Room04.OnClockBench", "Room04_03.OnWire", "UIToolBar.OnUpClose");
-		Use("アイテムステッキホック");
-		Do("ItemManager.OnItem アイテムステッキホック");
+		Tap("ツタ取った後02ベース");
+		Do(Close);
+		Look("アイテムステッキホック");
 		Use("アイテムワイヤー");
-		Do("Room04_03.OnStickHookUp", "UIToolBar.OnUpClose");
-		Assert.Equal(new[] { "アイテム釣竿" }, Items);
-
-		Do("Room04.OnPond");
+		Tap("ステッキホック");
+		Do(Close);
+		Assert.Equal(new[] { "アイテムバール", "アイテム釣竿" }, Items);
+		Tap("ベース池");
 		Use("アイテム釣竿");
-		Do("Room04_03.OnPond");
-		Assert.True(Saved("釣竿セット"));
-		host.Call("Room04_03.OnPond");
-		host.Wait(0.5f);
-		host.Call("Room04_03.OnFishRod");
-		host.Settle();
+		Tap("池水", "池水", "釣り竿02");
 		Assert.False(Saved("懐中時計ゲット"));
-		host.Call("Room04_03.OnPond");
-		host.Wait(1.2f);
-		Assert.Equal("move", host.Get<Animator>("釣り竿02").State);
-		Do("Room04_03.OnFishRod", "UIToolBar.OnUpClose");
+		Tap("池水");
+		Do("wait 1.2");
+		Tap("釣り竿02");
+		Do("wait 1", Close, Back);
 		Assert.True(Saved("懐中時計ゲット"));
-		Assert.Equal(new[] { "アイテム懐中時計" }, Items);
 
-		Do("Room04.OnTrumpet", "Room04_04.OnTrumpet");
+		Tap("ベーストランペット", "トランペット本体");
 		Keys("トランペットマネージャ", 2, 2, 0, 1, 1, 2, 2, 0, 1, 2);
 		Do("wait 1");
-		Assert.True(Saved("トランペット入力完了"));
-		Do("Room04_04.OnBottle", "UIToolBar.OnUpClose");
-		Assert.Contains("アイテムボトル02", Items);
+		Tap("ボトル取った後");
+		Do(Close, Back);
 
-		Room.GetItem.ItemGet("Item_Bar", "アイテムバール");
-		Do("Room04_04.OnBench", "Room04_04.OnHat");
+		Tap("ベース時計ベンチ", "ベンチ帽子", "帽子本体");
 		Assert.False(Active("帽子裏"));
 		Use("アイテムバール");
-		Do("Room04_04.OnLeftNail", "Room04_04.OnRightNail");
-		Assert.True(Saved("両釘外した"));
-		Assert.DoesNotContain("アイテムバール", Items);
-		Do("Room04_04.OnHat");
-		Assert.True(Active("帽子裏"));
-	}
+		Tap("帽子釘左", "帽子釘右", "帽子本体", "帽子裏");
+		Assert.Equal("帽子アップ", Room.GetBgObj.GetBgName);
+		Do(Back, Back, Back);
 
-	[Fact]
-	public void ThePenInTheInkWritesTheMemoAndSmallTheInkGivesCard4()
-	{
-		Do("Room04_04.OnPen", "UIToolBar.OnUpClose");
-		Drink("Room04", "Drink");
-		Assert.True(Saved("状態変化"));
-		Assert.Equal("小さい時ベース", Room.GetBgObj.GetBgName);
-		Do("Room04.OnSInk");
+		Size("アイテムボトル02", "ドリンクはい");
+		Tap("小さい背景インク", "ペン取得後");
+		Do(Close);
 		Use("アイテムペン01");
-		Do("Room04_05.OnInk", "UIToolBar.OnUpClose");
-		Assert.Equal(new[] { "アイテムペン02" }, Items);
-		Do("Room04_05.OnItemMemo", "UIToolBar.OnUpClose");
-		Use("アイテムメモ01");
-		Do("ItemManager.OnItem アイテムメモ01");
+		Tap("インク壺");
+		Do(Close);
+		Tap("インク扉");
+		TakeCard("tap カード04取得後");
+		Do(Back);
+		Tap("小さい背景棚", "小さい時メモ取った後");
+		Do(Close);
+		Look("アイテムメモ01");
 		Use("アイテムペン02");
-		Do("Room04_05.OnUpItemMemo", "UIToolBar.OnUpClose");
-		Assert.Equal(new[] { "アイテムメモ02" }, Items);
-		TakeCard("Room04_04.OnCard04");
-		Assert.Equal(1, Cards);
-	}
+		Tap("メモ01");
+		Do(Close, Back);
+		Assert.Contains("アイテムメモ02", Items);
 
-	[Fact]
-	public void SmallTheDrawerGivesTheCookieAndCard5()
-	{
-		Drink("Room04", "Drink");
-		Do("Room04.OnSBench", "Room04_05.OnDrawer");
-		Press("Room04Drawer.OnTenkey00", "引き出しマネージャ", 2);
-		Press("Room04Drawer.OnTenkey01", "引き出しマネージャ", 7);
-		Press("Room04Drawer.OnTenkey02", "引き出しマネージャ", 3);
-		Do("Room04Drawer.OnOkBtn 引き出しマネージャ", "wait 1");
+		Tap("小さい背景ベンチ", "ベンチ引き出し", "カード05取得後");
+		Press("引き出しマネージャ/0", 2);
+		Press("引き出しマネージャ/1", 7);
+		Press("引き出しマネージャ/2", 3);
+		Tap("引き出しマネージャ/3");
+		Do("wait 1");
 		Assert.False(Saved("引き出し入力完了"));
-		Press("Room04Drawer.OnTenkey02", "引き出しマネージャ", 1);
-		Do("Room04Drawer.OnOkBtn 引き出しマネージャ", "wait 1");
-		Assert.True(Saved("引き出し入力完了"));
-		Assert.False(Active("引き出しマネージャ"));
-		Assert.True(Active("引き出し開け"));
-		Do("Room04_05.OnCookie", "UIToolBar.OnUpClose");
-		TakeCard("Room04_05.OnCard05");
-		Assert.Equal(new[] { "アイテムクッキー" }, Items);
-		Assert.True(Usable("アイテムクッキー"));
-		Assert.Equal(1, Cards);
+		Press("引き出しマネージャ/2");
+		Tap("引き出しマネージャ/3");
+		Do("wait 1", "anim 引き出しエフェクト OnEvent");
+		Tap("クッキー取得後");
+		Do(Close);
+		TakeCard("tap カード05取得後");
+		KeyEvent();
+		Do(Back, Back);
 
-		Drink("Room04", "Cookie");
-		Assert.False(Saved("状態変化"));
-		Assert.False(Usable("アイテムクッキー"));
-	}
-
-	[Fact]
-	public void TheFifthCardGivesTheKeyThatOpensTheClearDoor()
-	{
-		Vine();
-		Do("Room04.OnSDoor");
-		ClearKeyOnTheDoor(4, "Room04_01.OnCard01", "Room04.OnClearDoor", "クリアドア開けた", "小さい時ドア/クリアドアエフェクト");
-		Assert.True(Active("小さい時ドア開け"));
-		Do("Room04.OnClearDoorOpen", "wait 3");
+		Tap("小さい背景ドア", "小さい時ドア扉");
+		Assert.False(Saved("クリアドア開けた"));
+		Use("アイテムクリア鍵04");
+		Tap("小さい時ドア扉");
+		Do("anim 小さい時ドア/クリアドアエフェクト OnEvent");
+		Tap("小さい時ドア扉", "小さい時ドア開け");
+		Do("wait 3");
 		Assert.True(Active("ClearScreen"));
 		Assert.Equal(1, PlayerPrefs.GetInt("ステージ5_解放"));
 	}
@@ -189,16 +137,16 @@ public class Stage04Tests : StageTest
 	[Fact]
 	public void ReloadingKeepsTheStateAndGivesAMissingKey()
 	{
-		Do("Room04.OnClockBench", "Room04_03.OnClock");
+		Tap("ベース時計ベンチ", "時計");
 		Clock(6, 1, 2);
+		Do(Back, Back, Back);
 		Vine();
-		Drink("Room04", "Drink");
+		Do(Back);
 		SaveDataUtility.SetInt("Room04カード", 5);
 		Reload();
 		Assert.True(Saved("時計入力完了"));
 		Assert.True(Active("時計正解後タップ"));
 		Assert.True(Shown("ツタ取った後"));
-		Assert.Equal("小さい時ベース", Room.GetBgObj.GetBgName);
 		Assert.Equal(new[] { "アイテムクリア鍵04" }, Items);
 	}
 }

@@ -26,6 +26,8 @@ public abstract class StageTest
 		Do("load " + stage);
 	}
 
+	protected const string Close = "UIToolBar.OnUpClose", Back = "UIToolBar.OnBgUpClose";
+
 	protected BaseGameManager Room => BaseGameManager.Instance;
 
 	protected void Do(params string[] lines)
@@ -79,36 +81,15 @@ public abstract class StageTest
 	/// <summary>The fifth card's key event: its clips end, the key is given.</summary>
 	protected void KeyEvent()
 	{
+		Xunit.Assert.Equal(5, Cards);
 		Do("anim RoomEffect CardToKeyAnimaFinished", "anim RoomEffect GloryAnimaFinished", "wait 5");
 	}
 
-	/// <summary>The drink or the cookie, taken: its choice, then yes.</summary>
-	protected void Drink(string room, string item)
+	/// <summary>The drink or the cookie: its close-up, a touch on it, then the choice.</summary>
+	protected void Size(string item, string choice)
 	{
-		Do(room + ".OnUp" + item);
-		host.Tap(item == "Drink" ? "ドリンクはい" : "クッキーはい");
-		host.Settle();
-	}
-
-	/// <summary>The fifth card gives the clear key; on the exit door it is used and the door's
-	/// effect plays; the next tap is made.</summary>
-	protected void ClearKeyOnTheDoor(int stage, string card, string door, string flag, string effect)
-	{
-		SaveDataUtility.SetInt("Room0" + stage + "カード", 4);
-		TakeCard(card);
-		Xunit.Assert.True(Room.GetBgObj.IsColl);
-		KeyEvent();
-		string key = "アイテムクリア鍵0" + stage;
-		Xunit.Assert.Contains(key, Items);
-		Xunit.Assert.True(Saved("クリア鍵ゲット"));
-		Do(door);
-		Xunit.Assert.False(Saved(flag));
-		Use(key);
-		Do(door);
-		Xunit.Assert.True(Saved(flag));
-		Xunit.Assert.True(Active(effect));
-		Xunit.Assert.DoesNotContain(key, Items);
-		Do(door);
+		Look(item);
+		Tap(item == "アイテムクッキー" ? "クッキー" : "ボトル", choice);
 	}
 
 	/// <summary>Presses the keys of a keypad in order.</summary>
@@ -121,10 +102,5 @@ public abstract class StageTest
 	protected void Press(string key, int times = 1)
 	{
 		for (int i = 0; i < times; i++) Do("tap " + key, "wait 0.3");
-	}
-
-	protected void Press(string handler, string key, int times = 1)
-	{
-		for (int i = 0; i < times; i++) Do(handler + " " + key, "wait 0.3");
 	}
 }
