@@ -58,9 +58,12 @@ namespace Example
 			World.Step();
 		}
 
-		/// <summary>Runs a public method of a component, as the button or event wired to it would.
+		/// <summary>Runs a public method of a component, as the button or event wired to it would,
+		/// or a public static method or property, as the caller of a part that no object carries.
 		/// A handler that takes a GameObject gets the named object; otherwise a first argument
-		/// that names an object picks the component on it; the rest are the method's arguments.</summary>
+		/// that names an object picks the component on it; the rest are the method's arguments (a
+		/// component one by the name of its object). A value returned, a popup's result and a
+		/// loaded texture are reported.</summary>
 		public object Call(string target, params string[] args)
 		{
 			string[] parts = target.Split('.');
@@ -71,6 +74,8 @@ namespace Example
 				method = c.GetType().GetMethods().FirstOrDefault(m => m.Name == parts[1]);
 				if (method != null) { component = c; break; }
 			}
+			method ??= typeof(BaseGameManager).Assembly.GetTypes().SelectMany(t => t.GetMethods(BindingFlags.Public | BindingFlags.Static))
+				.FirstOrDefault(m => m.DeclaringType.Name == parts[0] && (m.Name == parts[1] || m.Name == "get_" + parts[1]));
 			if (method == null) throw new ArgumentException("no " + target + " in the loaded scenes");
 			ParameterInfo[] ps = method.GetParameters();
 			var values = new List<object>();
@@ -84,17 +89,21 @@ namespace Example
 			}
 			else
 			{
-				if (args.Length > ps.Count(p => !p.IsOptional) && World.Objects.Select(g => g.GetComponent(component.GetType())).FirstOrDefault(c => c != null && c.name == args[0]) is Component own)
+				if (component != null && args.Length > ps.Count(p => !p.IsOptional) && World.Objects.Select(g => g.GetComponent(component.GetType())).FirstOrDefault(c => c != null && c.name == args[0]) is Component own)
 				{
 					if (!Touchable(own.gameObject)) return null;
 					component = own;
 					args = args.Skip(1).ToArray();
 				}
 				for (int i = 0; i < ps.Length; i++)
-					values.Add(i < args.Length ? Convert.ChangeType(args[i], ps[i].ParameterType, System.Globalization.CultureInfo.InvariantCulture) : ps[i].DefaultValue);
+					values.Add(i >= args.Length ? ps[i].DefaultValue : typeof(Component).IsAssignableFrom(ps[i].ParameterType) ? Find(args[i]).GetComponent(ps[i].ParameterType)
+						: Convert.ChangeType(args[i], ps[i].ParameterType, System.Globalization.CultureInfo.InvariantCulture));
 			}
 			object result = method.Invoke(component, values.ToArray());
 			if (result is System.Collections.IEnumerator e && component is MonoBehaviour mb) mb.StartCoroutine(e);
+			if (result is string || result != null && result.GetType().IsValueType) reports.Add("returned: " + result);
+			if (result is MNPopup popup) popup.OnComplete += r => reports.Add(popup.name + ": " + r);
+			if (result is WWWTextureLoader loader) loader.OnLoad += t => reports.Add("texture: " + (t == null ? "null" : t.data.Length + " bytes"));
 			return result;
 		}
 
@@ -148,9 +157,13 @@ namespace Example
 		private static HashSet<string> ActiveObjects() =>
 			new HashSet<string>(World.FindObjectsOfType(typeof(Transform)).Select(t => ((Transform)t).name));
 
+		// What the parts run from the program have handed back since the last command.
+		private readonly List<string> reports = new List<string>();
+
 		private string Changes(HashSet<string> before, string scenes)
 		{
-			var lines = new List<string>();
+			var lines = new List<string>(reports);
+			reports.Clear();
 			string now = string.Join(",", World.LoadedScenes);
 			if (now != scenes) lines.Add("scenes: " + now);
 			HashSet<string> after = ActiveObjects();
@@ -160,10 +173,14 @@ namespace Example
 			return lines.Count == 0 ? "(no change)" : string.Join(Environment.NewLine, lines);
 		}
 
-		/// <summary>The loaded scenes and what the player sees.</summary>
+		/// <summary>The loaded scenes, what the ad and analytics stand-ins hold and what the player
+		/// sees.</summary>
 		public string Show()
 		{
-			var lines = new List<string> { "scenes: " + string.Join(",", World.LoadedScenes) };
+			var lines = new List<string> { "scenes: " + string.Join(",", World.LoadedScenes),
+				"sent: " + string.Join(" ", ActTransmission.DataTransmission.Sent.Select(p => p.Key + "=" + p.Value)),
+				"ads on screen: " + string.Join(" ", Singleton<AdManager>.Instance?.Shown ?? new HashSet<string>()),
+				"ads asked: " + string.Join(" ", Singleton<AdInterstitial>.Instance?.Requests ?? new List<string>()) };
 			lines.AddRange(Scenes.Describe());
 			return string.Join(Environment.NewLine, lines);
 		}

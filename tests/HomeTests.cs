@@ -21,8 +21,8 @@ public class HomeTests
 		Assert.Equal(0f, CameraFade.Alpha);
 		Assert.True(host.Find("Title").activeSelf);
 		Assert.False(host.Get<ActPackage>().IsShown);
-		Assert.Contains("上段バナー", host.Get<AdManager>().Shown);
-		Assert.Equal("device_type", ActTransmission.DataTransmission.Sent[0].Key);
+		Assert.Contains("ads on screen: 上段バナー 下段バナー", host.Show());
+		Assert.Contains("sent: device_type=", host.Show());
 	}
 
 	[Fact]

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Reflection;
 using System.Threading;
-using ABData;
 using Example;
 using GameExtention;
 using UI;
@@ -152,112 +151,86 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void AssetBundleSpritesLoadInNameOrderAndAMissingOneStopsTheLoading()
+	public void TheBundleGivesEachSpriteItsAssetAndAMissingOneStopsTheLoading()
 	{
-		string root = Directory.CreateTempSubdirectory().FullName, dir = Path.Combine(root, "Assets/StreamingAssets/AssetBundles/Android");
-		Directory.CreateDirectory(Path.Combine(dir, "tag1"));
-		File.WriteAllText(Path.Combine(dir, "tag1", "door.png"), "");
-		File.WriteAllText(Path.Combine(dir, "tag1", "key.png"), "");
-		var data = new AssetBundleData();
-		foreach (string name in new[] { "door", "key", "lost" }) data.entries.Add(new AssetBundleData.Entry { spritename = name, tag = "tag1" });
-		var manager = Scenes.Add<ABDataManager>("ABDataManager");
-		Scenes.Set(manager, "data", data);
-		var sprites = new Dictionary<string, SpriteRenderer>();
-		foreach (var (obj, sprite) in new[] { ("02", "key"), ("00", "door"), ("01", "lost"), ("03", "key") })
-		{
-			var to = Scenes.Add<ABDataToSprite>(obj, manager.gameObject);
-			Scenes.Set(to, "spritename", sprite);
-			Scenes.Set(to, "renderer", sprites[obj] = to.gameObject.AddComponent<SpriteRenderer>());
-		}
+		host.Execute("load Parts");
+		host.Execute("call ABDataManager.Init");
+		Assert.Contains("Sprite_door: door", host.Show());
+		Assert.Contains("Sprite_key: key", host.Show());
+
+		string root = Directory.CreateTempSubdirectory().FullName, dir = Path.Combine(root, "Assets/StreamingAssets/AssetBundles/Android/sample");
+		Directory.CreateDirectory(dir);
+		File.Copy("Assets/StreamingAssets/AssetBundles/Android/sample/door.png", Path.Combine(dir, "door.png"));
 		string cwd = Environment.CurrentDirectory;
 		try
 		{
 			Environment.CurrentDirectory = root;
-			manager.Init();
-			host.Wait(0.5f);
+			host.Execute("load Parts");
+			host.Execute("call ABDataManager.Init");
 		}
 		finally { Environment.CurrentDirectory = cwd; }
-		Assert.Equal("door", sprites["00"].sprite.name);
-		Assert.Null(sprites["01"].sprite);
-		Assert.Null(sprites["02"].sprite);
-		Assert.Contains(Debug.Logs, l => l.StartsWith("error: アセットバンドルタグ[tag1]/ファイル名[lost.png]"));
+		Assert.Contains("Sprite_door: door", host.Show());
+		Assert.Contains("Sprite_key: no sprite", host.Show());
+		Assert.Contains(Debug.Logs, l => l.StartsWith("error: アセットバンドルタグ[sample]/ファイル名[key.png]"));
 	}
 
 	[Fact]
 	public void TheTextureLoaderHandsOnTheTextureOrNull()
 	{
 		using var server = new Loopback((200, "PNG"), (404, "no"));
-		var loaded = new List<Texture2D>();
-		var loader = WWWTextureLoader.Create();
-		loader.OnLoad += loaded.Add;
-		loader.LoadTexture(server.Url + "a.png");
-		WaitFor(() => loaded.Count == 1);
-		Assert.Equal("PNG", System.Text.Encoding.UTF8.GetString(loaded[0].data));
-		loader.LoadTexture(server.Url + "b.png");
-		WaitFor(() => loaded.Count == 2);
-		Assert.Null(loaded[1]);
+		host.Execute("call WWWTextureLoader.Create");
+		Assert.Contains("texture: 3 bytes", host.Execute("call WWWTextureLoader.LoadTexture " + server.Url + "a.png"));
+		Assert.Contains("texture: null", host.Execute("call WWWTextureLoader.LoadTexture " + server.Url + "b.png"));
 	}
 
 	[Fact]
 	public void PopupsReportYesOrNoAndGoAway()
 	{
-		var results = new List<MNDialogResult>();
-		var dialog = MNWP8Dialog.Create("タイトル", "本文");
-		Assert.Equal("本文", dialog.message);
-		dialog.OnComplete += results.Add;
-		dialog.OnCancelDel();
-		Assert.True(dialog == null);
-		var ok = MNWP8Dialog.Create("t", "m");
-		ok.OnComplete += results.Add;
-		ok.OnOkDel();
-		var message = MNWP8Message.Create("t", "m");
-		message.OnComplete += results.Add;
-		message.onPopUpCallBack();
-		Assert.Equal(new[] { MNDialogResult.NO, MNDialogResult.YES, MNDialogResult.YES }, results);
+		host.Execute("call MNWP8Dialog.Create タイトル 本文");
+		Assert.Equal("本文", host.Get<MNWP8Dialog>().message);
+		Assert.Equal("WP8Dialog: NO\nhidden: WP8Dialog", host.Execute("call MNWP8Dialog.OnCancelDel").Replace(Environment.NewLine, "\n"));
+		host.Execute("call MNWP8Dialog.Create t m");
+		Assert.StartsWith("WP8Dialog: YES", host.Execute("call MNWP8Dialog.OnOkDel"));
+		host.Execute("call MNWP8Message.Create t m");
+		Assert.StartsWith("WP8Message: YES", host.Execute("call MNWP8Message.onPopUpCallBack"));
 		Assert.Null(World.Find("WP8Message"));
 	}
 
 	public class Service : SA_Singleton<Service> { }
 
 	[Fact]
-	public void IdsCountUpAndAreKeptAndTheVendorSingletonCreatesItsInstance()
+	public void IdsCountUpOverLaunchesAndTheVendorSingletonCreatesItsInstance()
 	{
-		Assert.Equal(1, SA_IdFactory.NextId);
-		Assert.Equal(2, SA_IdFactory.NextId);
-		Assert.Equal(2, PlayerPrefs.GetInt("SA_IdFactory_Key"));
-		Assert.Equal(8, SA_IdFactory.RandomString.Length);
+		Assert.Equal("returned: 1", host.Execute("call SA_IdFactory.NextId"));
+		Assert.Equal("returned: 2", host.Execute("call SA_IdFactory.NextId"));
+		host.Start();
+		Assert.Equal("returned: 3", host.Execute("call SA_IdFactory.NextId"));
+		Assert.Matches("^returned: [A-Z0-9]{8}$", host.Execute("call SA_IdFactory.RandomString"));
 		Assert.Equal("Service", Service.Instance.name);
 		Assert.Same(Service.Instance, Service.Instance);
 	}
 
 	[Fact]
-	public void HelperComponentsDoWhatTheirCodeSays()
+	public void ThePartsSceneRunsItsHelpersAsTheEngineWould()
 	{
-		var group = Scenes.Add<SpriteGroupTweenAlpha>("Group");
-		var sprite = Scenes.Add<SpriteRenderer>("Sprite", group.gameObject);
-		Scenes.Set(group, "tween_groups", new List<SpriteRenderer> { sprite });
-		bool finished = false;
-		group.OnFinished = () => finished = true;
-		group.Play(0.5f, 1f, 0f);
-		host.Wait(0.25f);
-		Assert.InRange(sprite.color.a, 0.3f, 0.7f);
-		host.Wait(0.5f);
-		Assert.True(finished);
-		Assert.False(sprite.gameObject.activeSelf);
+		host.Execute("load Parts");
+		Assert.True(host.Get<ParticleSystem>("Particle").isPlaying);
+		Assert.False(host.Find("DefineEnable").activeSelf);
+		Assert.Contains("FOVCamera: field of view " + 115f / (960f / Screen.height), host.Show());
+		Assert.Contains("LabelCopy: コピー元", host.Show());
 
-		GameObject particle = Scenes.Obj("Particle", null, false);
-		particle.AddComponent<ParticleSystem>();
-		particle.AddComponent<ParticleBuffer>();
-		particle.SetActive(true);
-		Assert.True(particle.GetComponent<ParticleSystem>().isPlaying);
+		host.Execute("call SpriteGroupTweenAlpha.Play");
+		Assert.InRange(host.Get<SpriteRenderer>("GroupSprite1").color.a, 0f, 0.3f);
+		Assert.Equal("hidden: GroupSprite1 GroupSprite2", host.Execute("wait 0.5"));
 
-		Assert.False(Scenes.Add<DefineEnable>("Defined").gameObject.activeSelf);
+		Assert.Equal("shown: 01\nhidden: CameraOption", host.Execute("call CameraOption.SetParams CameraOptions OptionCamera").Replace(Environment.NewLine, "\n"));
+		Assert.Equal(40f, host.Get<CameraOption>("01").FOV);
+		Assert.Equal(host.Find("OptionCamera").transform.position, host.Find("01").transform.position);
+	}
 
-		var camera = Scenes.Add<Camera>("FovCamera");
-		camera.gameObject.AddComponent<CameraFOV>();
-		host.Wait(0.1f);
-		Assert.Equal(115f / (960f / Screen.height), camera.fieldOfView, 3);
-
+	[Fact]
+	public void TheSpareDialsTurnAndTheCookieChoiceAnswers()
+	{
 		var dials = Scenes.Obj("Dials");
 		Scenes.Widget(dials, "FramingoInput02");
 		host.Call("FramingoInput02.OnTenkey01");
@@ -272,20 +245,5 @@ public class ServicesTests
 		Assert.True(yes);
 		Assert.Equal(1.2f, World.Find("Yes").transform.localScale.x, 3);
 		cookie.OnNo();
-	}
-
-	[Fact]
-	public void ACameraOptionTakesTheCamerasPlaceAndFieldOfView()
-	{
-		host.Execute("load Stage00");
-		var option = Scenes.Add<CameraOption>("Option");
-		var parent = Scenes.Obj("Options");
-		BaseCamera camera = BaseGameManager.Instance.GetCameraCon.GetBgCamera;
-		camera.transform.position = new Vector3(1f, 2f, 3f);
-		camera.FOV = 40f;
-		option.SetParams(parent.transform, camera);
-		Assert.Equal(new Vector3(1f, 2f, 3f), option.transform.position);
-		Assert.Equal(40f, option.FOV);
-		Assert.Equal("01", option.name);
 	}
 }

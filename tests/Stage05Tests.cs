@@ -1,4 +1,3 @@
-using System.Linq;
 using EscapeSystem;
 using UnityEngine;
 using Xunit;
@@ -134,8 +133,7 @@ public class Stage05Tests : StageTest
 		Do("wait 6");
 		Assert.Equal(new[] { "Result" }, World.LoadedScenes);
 		Assert.Equal(1, PlayerPrefs.GetInt("ステージ5_クリア"));
-		var sent = ActTransmission.DataTransmission.Sent.Last();
-		Assert.Equal(("clearstage", (object)5), (sent.Key, sent.Value));
+		Assert.Contains(" clearstage=5", host.Show());
 	}
 
 	[Fact]

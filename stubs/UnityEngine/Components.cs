@@ -127,7 +127,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>A real HTTP GET, run in the background (a file:// address is read at once); isDone
-	/// turns true when it ends.</summary>
+	/// turns true when it ends. A frame that waits for it takes a frame's real time.</summary>
 	public sealed class WWW : CustomYieldInstruction, IDisposable
 	{
 		private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
@@ -160,7 +160,7 @@ namespace UnityEngine
 		}
 
 		public bool isDone => task.IsCompleted;
-		public override bool keepWaiting => !isDone;
+		public override bool keepWaiting => !task.Wait(TimeSpan.FromSeconds(World.FrameTime));
 		public string error => isDone ? failure : null;
 		public byte[] bytes => isDone ? task.Result : null;
 		public string text => isDone ? System.Text.Encoding.UTF8.GetString(task.Result) : null;
