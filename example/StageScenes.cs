@@ -312,7 +312,7 @@ namespace Example
 			Set(text, "body", body);
 			Set(text, "nameplate", Option<UITextWindowNamePlate>("NamePlate", body));
 			Set(text, "windowlabel", Option<UITextWindowLabel>("WindowLabel", body));
-			Set(text, "textasset", new TextDataAsset());
+			Set(text, "textasset", stage == 0 ? Dialogue() : new TextDataAsset());
 			var chara = Add<UITextWindowChara>("Chara", body);
 			var slot = new CharaSprite();
 			Set(slot, "point", "center");
@@ -335,6 +335,21 @@ namespace Example
 			Set(option, "panel", Obj("GomadarePanel", option.gameObject, false));
 			Set(option, "gomadare_finish", Button("GomadareFinish", option.gameObject, false));
 			Set(option, "adclose", Button("AdClose", option.gameObject, false));
+		}
+
+		/// <summary>The test room's text data: one dialogue of three lines, and its character.</summary>
+		private static TextDataAsset Dialogue()
+		{
+			var asset = new TextDataAsset();
+			var alice = new TextDataAsset.TextureData { charatag = "アリス", chara = new Sprite { name = "アリス" } };
+			alice.faces.Add(new Sprite { name = "笑顔" });
+			asset.charas.Add(alice);
+			var data = new TextDataAsset.TextData { leveltag = "Stage00", calltag = "はじめ" };
+			data.dataobjs.Add(new TextDataAsset.DataObj { text = "ようこそ。", charatag = "アリス", facetag = "笑顔", charaname = "アリス", point = "center" });
+			data.dataobjs.Add(new TextDataAsset.DataObj { text = "扉はしまっている。" });
+			data.dataobjs.Add(new TextDataAsset.DataObj { text = "鍵をさがそう。", charaname = "アリス", sendspeed = 0.1f });
+			asset.texts.Add(data);
+			return asset;
 		}
 
 		private static T Option<T>(string name, GameObject parent) where T : UI.TextWindowExtention.Option.UITextWindowOption

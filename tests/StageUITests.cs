@@ -103,42 +103,28 @@ public class StageUITests
 		Assert.True(host.Find("ClearScreen").activeInHierarchy);
 	}
 
-	private TextDataAsset.DataObj Line(string text, float speed, string name = null) =>
-		new TextDataAsset.DataObj { text = text, sendspeed = speed, charaname = name, charatag = name == null ? null : "alice", facetag = name == null ? null : "smile", point = "center" };
-
 	[Fact]
-	public void TheTextWindowShowsEachLineAndClosesAfterTheLast()
+	public void TheTestRoomsDialogueIsShownLineByLineFromItsTextData()
 	{
-		var asset = (TextDataAsset)typeof(UITextWindow).GetField("textasset", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(room.GetUIManager.GetTextWindow);
-		var chara = new TextDataAsset.TextureData { charatag = "alice", chara = new Sprite { name = "alice" } };
-		chara.faces.Add(new Sprite { name = "smile" });
-		asset.charas.Add(chara);
-		var data = new TextDataAsset.TextData { leveltag = "L1", calltag = "C1" };
-		data.dataobjs.Add(Line("あいう", 0.2f, "アリス"));
-		data.dataobjs.Add(Line("えお", 0f));
-		asset.texts.Add(data);
-
-		room.TextWindowShow("L1", "C2");
+		host.Execute("call Room00.TextWindowShow Stage00 なし");
 		Assert.False(host.Find("TextBody").activeSelf);
 
-		room.TextWindowShow("L1", "C1");
-		host.Wait(0.1f);
-		Assert.True(host.Find("TextBody").activeSelf);
-		Assert.Equal("あ", host.Get<UILabel>("WindowLabel").text);
-		Assert.Equal("アリス", host.Get<UILabel>("NamePlate").text);
-		Assert.Equal("alice", host.Get<UI2DSprite>("CharaImage").sprite2D.name);
-		Assert.Equal("smile", host.Get<UI2DSprite>("CharaFace").sprite2D.name);
+		host.Execute("call Room00.TextWindowShow Stage00 はじめ");
+		Assert.Contains("text: アリス: ようこそ。", host.Show());
+		Assert.Equal("アリス", host.Get<UI2DSprite>("CharaImage").sprite2D.name);
+		Assert.Equal("笑顔", host.Get<UI2DSprite>("CharaFace").sprite2D.name);
 		Assert.False(host.Find("Bottombar").activeSelf);
+		host.Execute("call UITextWindow.OnSend");
+		Assert.Contains("text: 扉はしまっている。", host.Show());
+		Assert.False(host.Find("CharaImage").activeSelf);
 
 		host.Call("UITextWindow.OnSend");
-		host.Wait(0.3f);
-		Assert.Equal("あいう", host.Get<UILabel>("WindowLabel").text);
-		host.Call("UITextWindow.OnSend");
-		host.Wait(0.1f);
-		Assert.Equal("えお", host.Get<UILabel>("WindowLabel").text);
-		Assert.False(host.Find("CharaImage").activeSelf);
-		host.Call("UITextWindow.OnSend");
-		host.Wait(0.2f);
+		host.Wait(0.25f);
+		Assert.Contains("text: アリス: 鍵を", host.Show());
+		Assert.DoesNotContain("鍵をさがそう。", host.Show());
+		host.Execute("call UITextWindow.OnSend");
+		Assert.Contains("text: アリス: 鍵をさがそう。", host.Show());
+		host.Execute("call UITextWindow.OnSend");
 		Assert.False(host.Find("TextBody").activeSelf);
 		Assert.True(host.Find("Bottombar").activeSelf);
 	}

@@ -327,6 +327,7 @@ namespace UI
 			}
 			else
 			{
+				nameplate.IsActive = true;
 				nameplate.Label = dataobj.charaname;
 			}
 
