@@ -92,12 +92,8 @@ public class Stage02Tests : StageTest
 		KeyEvent();
 		Do(Back, Back, Back);
 
-		Tap("ベース赤色ドア", "赤色ドア扉");
-		Assert.False(Saved("赤色ドア開けた"));
-		Use("アイテムクリア鍵02");
-		Tap("赤色ドア扉");
-		Do("anim 赤色ドアエフェクト OnEvent");
-		Tap("赤色ドア扉", "クリアドア開");
+		Tap("ベース赤色ドア");
+		ClearDoor(2, "赤色ドア扉", "赤色ドアエフェクト", "クリアドア開", "赤色ドア開けた");
 		Do("wait 3");
 		Assert.True(Active("ClearScreen"));
 		Assert.Equal(1, PlayerPrefs.GetInt("ステージ3_解放"));

@@ -116,12 +116,8 @@ public class Stage03Tests : StageTest
 		Do(Back, Back, Back);
 
 		Size("アイテムクッキー", "クッキーはい");
-		Tap("ベース土出現", "土掘った後", "扉本体");
-		Assert.False(Saved("クリアドア開けた"));
-		Use("アイテムクリア鍵03");
-		Tap("扉本体");
-		Do("anim 扉/クリアドアエフェクト OnEvent");
-		Tap("扉本体", "クリアドア");
+		Tap("ベース土出現", "土掘った後");
+		ClearDoor(3, "扉本体", "扉/クリアドアエフェクト", "クリアドア");
 		Do("wait 3");
 		Assert.True(Active("ClearScreen"));
 		Assert.Equal(1, PlayerPrefs.GetInt("ステージ4_解放"));

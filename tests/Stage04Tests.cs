@@ -123,12 +123,8 @@ public class Stage04Tests : StageTest
 		KeyEvent();
 		Do(Back, Back);
 
-		Tap("小さい背景ドア", "小さい時ドア扉");
-		Assert.False(Saved("クリアドア開けた"));
-		Use("アイテムクリア鍵04");
-		Tap("小さい時ドア扉");
-		Do("anim 小さい時ドア/クリアドアエフェクト OnEvent");
-		Tap("小さい時ドア扉", "小さい時ドア開け");
+		Tap("小さい背景ドア");
+		ClearDoor(4, "小さい時ドア扉", "小さい時ドア/クリアドアエフェクト", "小さい時ドア開け");
 		Do("wait 3");
 		Assert.True(Active("ClearScreen"));
 		Assert.Equal(1, PlayerPrefs.GetInt("ステージ5_解放"));

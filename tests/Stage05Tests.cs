@@ -124,12 +124,8 @@ public class Stage05Tests : StageTest
 		KeyEvent();
 		Do(Back, Back);
 
-		Tap("ベース玉座", "玉座奥ドア");
-		Assert.False(Saved("クリアドア開けた"));
-		Use("アイテムクリア鍵05");
-		Tap("玉座奥ドア");
-		Do("anim 玉座/クリアドアエフェクト OnEvent");
-		Tap("玉座奥ドア", "玉座奥ドア開け");
+		Tap("ベース玉座");
+		ClearDoor(5, "玉座奥ドア", "玉座/クリアドアエフェクト", "玉座奥ドア開け");
 		Do("wait 6");
 		Assert.Equal(new[] { "Result" }, World.LoadedScenes);
 		Assert.Equal(1, PlayerPrefs.GetInt("ステージ5_クリア"));

@@ -85,6 +85,18 @@ public abstract class StageTest
 		Do("anim RoomEffect CardToKeyAnimaFinished", "anim RoomEffect GloryAnimaFinished", "wait 5");
 	}
 
+	/// <summary>The clear key on the exit door: a tap without it opens nothing; with it the
+	/// door's effect plays and ends, and the door, then the open door, are tapped.</summary>
+	protected void ClearDoor(int stage, string door, string effect, string open, string flag = "クリアドア開けた")
+	{
+		Tap(door);
+		Xunit.Assert.False(Saved(flag));
+		Use("アイテムクリア鍵0" + stage);
+		Tap(door);
+		Do("anim " + effect + " OnEvent");
+		Tap(door, open);
+	}
+
 	/// <summary>The drink or the cookie: its close-up, a touch on it, then the choice.</summary>
 	protected void Size(string item, string choice)
 	{
