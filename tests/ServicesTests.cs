@@ -46,11 +46,14 @@ public sealed class Loopback : IDisposable
 	public void Dispose() => listener.Close();
 }
 
-public class ServicesTests
+public class ServicesTests : IDisposable
 {
 	private readonly Host host = new Host();
 
 	public ServicesTests() => host.StartClean();
+
+	// A test that points the ad server at its loopback server leaves the setting as it found it.
+	public void Dispose() => Environment.SetEnvironmentVariable("AD_BASE_URL", null);
 
 	// Frames go on in real time until the reply has come.
 	private void WaitFor(Func<bool> done)
@@ -80,56 +83,44 @@ public class ServicesTests
 	public void TheNativeAdShowsAListedAdAndRotatesAtTheAnimationsEnd()
 	{
 		using var server = new Loopback((200, "広告A=http://a.example/and+http://a.example/ios\n"));
-		try
-		{
-			LoadAd(server, false);
-			var label = host.Get<UILabel>("ActNativeAd");
-			WaitFor(() => label.text != "");
-			Assert.Equal("広告A", label.text);
-			Assert.Equal("ループ開始", host.Get<Animator>("ActNativeAd").State);
-			Assert.Contains("act_native.php?hash=000000000000&os=android&aid=10182&serverside=false", server.Requests[0]);
+		LoadAd(server, false);
+		var label = host.Get<UILabel>("ActNativeAd");
+		WaitFor(() => label.text != "");
+		Assert.Equal("広告A", label.text);
+		Assert.Equal("ループ開始", host.Get<Animator>("ActNativeAd").State);
+		Assert.Contains("act_native.php?hash=000000000000&os=android&aid=10182&serverside=false", server.Requests[0]);
 
-			label.text = "";
-			host.Anim("ActNativeAd", "AnimaFinish");
-			Assert.Equal("広告A", label.text);
-			host.Call("ActNativeAd.OnText");
-			Assert.Equal("http://a.example/and", Application.OpenedURLs.Last());
-			Assert.True(AdInterstitial.IsExclusion);
-		}
-		finally { Environment.SetEnvironmentVariable("AD_BASE_URL", null); }
+		label.text = "";
+		host.Anim("ActNativeAd", "AnimaFinish");
+		Assert.Equal("広告A", label.text);
+		host.Call("ActNativeAd.OnText");
+		Assert.Equal("http://a.example/and", Application.OpenedURLs.Last());
+		Assert.True(AdInterstitial.IsExclusion);
 	}
 
 	[Fact]
 	public void TheServerSideAdIsFetchedAgainAtTheAnimationsEnd()
 	{
 		using var server = new Loopback((200, "広告S=http://s.example/x+http://s.example/y"));
-		try
-		{
-			LoadAd(server, true);
-			var label = host.Get<UILabel>("ActNativeAd");
-			WaitFor(() => server.Requests.Count == 2 && label.text != "");
-			Assert.Equal("広告S", label.text);
-			host.Anim("ActNativeAd", "AnimaFinish");
-			WaitFor(() => server.Requests.Count == 3);
-			Assert.Contains("serverside=true", server.Requests.Last());
-			host.Call("ActNativeAd.OnText");
-			Assert.Equal("http://s.example/x", Application.OpenedURLs.Last());
-		}
-		finally { Environment.SetEnvironmentVariable("AD_BASE_URL", null); }
+		LoadAd(server, true);
+		var label = host.Get<UILabel>("ActNativeAd");
+		WaitFor(() => server.Requests.Count == 2 && label.text != "");
+		Assert.Equal("広告S", label.text);
+		host.Anim("ActNativeAd", "AnimaFinish");
+		WaitFor(() => server.Requests.Count == 3);
+		Assert.Contains("serverside=true", server.Requests.Last());
+		host.Call("ActNativeAd.OnText");
+		Assert.Equal("http://s.example/x", Application.OpenedURLs.Last());
 	}
 
 	[Fact]
 	public void AFailedFetchLogsAndShowsNothing()
 	{
 		using var server = new Loopback((500, "down"));
-		try
-		{
-			LoadAd(server, false);
-			WaitFor(() => Debug.Logs.Any(l => l.Contains("ActNativeAd-->IGetRequest")));
-			Assert.Contains(Debug.Logs, l => l.StartsWith("warning: ActNativeAd-->IGetRequest"));
-			Assert.Equal("", host.Get<UILabel>("ActNativeAd").text);
-		}
-		finally { Environment.SetEnvironmentVariable("AD_BASE_URL", null); }
+		LoadAd(server, false);
+		WaitFor(() => Debug.Logs.Any(l => l.Contains("ActNativeAd-->IGetRequest")));
+		Assert.Contains(Debug.Logs, l => l.StartsWith("warning: ActNativeAd-->IGetRequest"));
+		Assert.Equal("", host.Get<UILabel>("ActNativeAd").text);
 	}
 
 	[Fact]
