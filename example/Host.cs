@@ -58,8 +58,9 @@ namespace Example
 			World.Step();
 		}
 
-		/// <summary>Runs a public method of a component, as the button or event wired to it would,
-		/// or a public static method or property, as the caller of a part that no object carries.
+		/// <summary>Presses what the scenes wire to the handler; else runs a public method of a
+		/// component, or a public static method or property, as the caller of a part that no object
+		/// carries.
 		/// A handler that takes a GameObject gets the named object; otherwise a first argument
 		/// that names an object picks the component on it; the rest are the method's arguments (a
 		/// component one by the name of its object). A value returned, a popup's result and a
@@ -67,15 +68,24 @@ namespace Example
 		public object Call(string target, params string[] args)
 		{
 			string[] parts = target.Split('.');
+			// What the scenes wire to the handler (a UI kit button, a room object, a key) is pressed
+			// through one of them that is shown with its collider on, the one that the first argument
+			// names where one does; while none is, nothing happens.
+			var carriers = Scenes.Carriers(parts[0], parts[1]).ToList();
+			if (carriers.Count > 0)
+			{
+				carriers.FirstOrDefault(c => Touchable(c.obj) && (args.Length == 0 || c.obj.name == args[0])).press?.Invoke();
+				return null;
+			}
 			MethodInfo method = null;
 			Component component = null;
 			foreach (Component c in Components(parts[0]))
 			{
-				method = c.GetType().GetMethods().FirstOrDefault(m => m.Name == parts[1]);
+				method = c.GetType().GetMethods().Where(m => m.Name == parts[1]).OrderBy(m => Fit(m, args.Length)).FirstOrDefault();
 				if (method != null) { component = c; break; }
 			}
 			method ??= typeof(BaseGameManager).Assembly.GetTypes().SelectMany(t => t.GetMethods(BindingFlags.Public | BindingFlags.Static))
-				.FirstOrDefault(m => m.DeclaringType.Name == parts[0] && (m.Name == parts[1] || m.Name == "get_" + parts[1]));
+				.Where(m => m.DeclaringType.Name == parts[0] && (m.Name == parts[1] || m.Name == "get_" + parts[1])).OrderBy(m => Fit(m, args.Length)).FirstOrDefault();
 			if (method == null) throw new ArgumentException("no " + target + " in the loaded scenes");
 			ParameterInfo[] ps = method.GetParameters();
 			var values = new List<object>();
@@ -105,6 +115,15 @@ namespace Example
 			if (result is MNPopup popup) popup.OnComplete += r => reports.Add(popup.name + ": " + r);
 			if (result is WWWTextureLoader loader) loader.OnLoad += t => reports.Add("texture: " + (t == null ? "null" : t.data.Length + " bytes"));
 			return result;
+		}
+
+		// Of a method's overloads, the one that takes the arguments given comes first, then one
+		// that takes them after the object that the first names.
+		private static int Fit(MethodInfo m, int args)
+		{
+			ParameterInfo[] ps = m.GetParameters();
+			bool fits(int n) => n >= ps.Count(p => !p.IsOptional) && n <= ps.Length;
+			return fits(args) ? 0 : fits(args - 1) ? 1 : 2;
 		}
 
 		// A button or key that is hidden, or has its collider off, takes no touch.

@@ -38,18 +38,40 @@ namespace Example
 			return sprite;
 		}
 
-		private static ButtonObj Button(string name, GameObject parent, bool active = true)
+		/// <summary>A UI kit button: a sprite with its collider, whose click runs the handler with
+		/// the arguments given, as its onClick list in the scene file would.</summary>
+		private static UI2DSprite Clickable(string name, GameObject parent, MonoBehaviour target, string handler, bool active = true, params object[] args)
+		{
+			UI2DSprite sprite = Sprite<UI2DSprite>(name, parent, active);
+			sprite.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(target, handler, args));
+			return sprite;
+		}
+
+		private static ButtonObj Button(string name, GameObject parent, MonoBehaviour target, string handler, bool active = true)
 		{
 			var button = new ButtonObj();
-			Set(button, "button", Sprite<UI2DSprite>(name, parent, active));
+			Set(button, "button", Clickable(name, parent, target, handler, active));
 			return button;
 		}
+
+		// Each room object's and key's event that the scene wires, with its handler.
+		private static readonly List<(IObjEvent obj, UnityEvent ev, string handler)> wired = new List<(IObjEvent, UnityEvent, string)>();
+
+		/// <summary>What carries the handler Type.Method in the loaded scenes, each with its press:
+		/// a UI kit button runs its onClick, a room object or key its event.</summary>
+		public static IEnumerable<(GameObject obj, Action press)> Carriers(string type, string method) =>
+			World.Objects.SelectMany(g => g.GetComponents<UIButton>()).Where(b => b.onClick.Any(d => d.target?.GetType().Name == type && d.methodName == method))
+				.Select(b => (b.gameObject, (Action)(() => EventDelegate.Execute(b.onClick))))
+				.Concat(wired.Where(w => w.obj != null && w.handler.Split('.').Last() == method
+					&& (w.handler.Contains('.') ? w.handler.Split('.')[0] : BaseGameManager.Instance?.GetType().Name) == type)
+					.Select(w => (w.obj.gameObject, (Action)w.ev.Invoke)));
 
 		/// <summary>Runs the handler (a method of the room, or Type.Method of a component in the
 		/// scenes) on the event; a handler that takes a GameObject gets the object.</summary>
 		public static void Wire(IObjEvent obj, string field, string handler)
 		{
 			var ev = (UnityEvent)typeof(IObjEvent).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(obj);
+			wired.Add((obj, ev, handler));
 			ev.AddListener(() =>
 			{
 				string[] parts = handler.Split('.');
@@ -238,29 +260,30 @@ namespace Example
 				Set(obj, "_arrow", Sprite<UI2DSprite>(arrow == "left" ? "LeftArrow" : "RightArrow", bottombar.gameObject));
 				Set(bottombar, arrow, obj);
 			}
-			Set(bottombar, "upclose", Button("UpClose", bottombar.gameObject));
-			Set(bottombar, "bgupclose", Button("BgUpClose", bottombar.gameObject));
+			Set(bottombar, "upclose", Button("UpClose", bottombar.gameObject, toolbar, "OnUpClose"));
+			Set(bottombar, "bgupclose", Button("BgUpClose", bottombar.gameObject, toolbar, "OnBgUpClose", false));
 			var joystick = Add<UIJoyStick>("JoyStick", bottombar.gameObject);
 			Set(joystick, "joystick", Sprite<UI2DSprite>("JoyStickKnob", joystick.gameObject));
 			Set(joystick, "bgsprite", Sprite<UI2DSprite>("JoyStickBg", joystick.gameObject));
 			Set(bottombar, "joystick", joystick);
 
 			var topbar = Add<UITopbar>("Topbar", toolbar.gameObject);
-			Set(topbar, "home", Button("TopHome", topbar.gameObject));
-			Set(topbar, "select", Button("TopSelect", topbar.gameObject));
+			Set(topbar, "home", Button("TopHome", topbar.gameObject, toolbar, "OnHome"));
+			Set(topbar, "select", Button("TopSelect", topbar.gameObject, toolbar, "OnSelect"));
 			var number = Add<UILabel>("StageNumber", topbar.gameObject);
 			number.text = "STAGE " + stage;
 			Set(topbar, "stagenumber", number);
 			Set(toolbar, "topbar", topbar);
 
 			var menu = Add<UIMenu>("Menu", root);
-			Set(menu, "body", Obj("MenuBody", menu.gameObject, false));
-			var buttons = new UIMenu.Button();
-			foreach (FieldInfo f in typeof(UIMenu.Button).GetFields())
-				f.SetValue(buttons, Button("Menu" + f.Name, menu.gameObject));
-			Set(menu, "button", buttons);
+			GameObject menubody = Obj("MenuBody", menu.gameObject, false);
+			Set(menu, "body", menubody);
+			Set(menu, "button", new UIMenu.Button {
+				home = Button("Menuhome", menubody, menu, "OnHome"), stageselect = Button("Menustageselect", menubody, menu, "OnSelect"),
+				back = Button("Menuback", menubody, menu, "OnBack"), hint = Button("Menuhint", menubody, menu, "OnHint"),
+				answer = Button("Menuanswer", menubody, menu, "OnAnswer"), mail = Button("Menumail", menubody, menu, "OnMail") });
 			Set(menu, "dltextpaths", new List<string>());
-			Set(menu, "hintclose", Obj("HintClose", menu.gameObject, false));
+			Set(menu, "hintclose", Clickable("HintClose", menubody, menu, "OnHintClose", false).gameObject);
 			var webview = Add<NGUIWebview>("HintWebview", menu.gameObject);
 			Set(webview, "url", Ad.Extension.ServerExamination.BaseURL + "hint");
 			Set(menu, "hintwebview", webview);
@@ -279,33 +302,37 @@ namespace Example
 
 			// Hint sets of 2, 1 and 3 pages, opened by the icons "0", "1" and "2".
 			var hint = Add<UIHint>("Hint", menu.gameObject);
-			Set(hint, "hintobj", Obj("HintBody", hint.gameObject, false));
-			GameObject icons = Obj("HintIcons", hint.gameObject);
+			GameObject hintbody = Obj("HintBody", hint.gameObject, false);
+			Set(hint, "hintobj", hintbody);
+			GameObject icons = Obj("HintIcons", hintbody);
 			Set(hint, "iconobj", icons);
 			GameObject pages = Obj("HintPages", hint.gameObject);
 			int[] counts = { 2, 1, 3 };
 			for (int i = 0; i < counts.Length; i++)
 			{
-				Sprite<UI2DSprite>(i.ToString(), icons);
+				Clickable(i.ToString(), icons, hint, "OnIcon", true, i.ToString());
 				GameObject set = Obj("HintSet" + i, pages);
 				for (int j = 0; j < counts[i]; j++) Obj("HintPage" + i + j, set);
 			}
 			Set(hint, "pageobj", pages.transform);
-			var hintscroll = Add<UIScrollView>("HintScroll", hint.gameObject, false);
+			var hintscroll = Add<UIScrollView>("HintScroll", hintbody, false);
 			hintscroll.gameObject.AddComponent<UICenterOnChild>();
 			Obj("HintContent", hintscroll.gameObject);
 			Set(hint, "scrollview", hintscroll);
-			Set(hint, "scrollarrows", new List<GameObject> { Sprite<UI2DSprite>("HintLeft", hint.gameObject, false).gameObject, Sprite<UI2DSprite>("HintRight", hint.gameObject, false).gameObject });
+			Set(hint, "scrollarrows", new List<GameObject> { Clickable("HintLeft", hintbody, hint, "OnArrowLeft", false).gameObject, Clickable("HintRight", hintbody, hint, "OnArrowRight", false).gameObject });
+			Clickable("HintBodyClose", hintbody, hint, "OnClose");
 
 			var clear = Add<UIStageClear>("StageClear", root);
 			GameObject panel = Obj("ClearPanel", clear.gameObject, false);
 			Set(clear, "panel", panel);
 			Set(clear, "clearfade", Obj("ClearFade", panel, false));
 			Set(clear, "fadesprite", Obj("ClearFadeSprite", panel));
-			var clearbutton = Sprite<UI2DSprite>("ClearButton", panel).gameObject.AddComponent<TweenAlpha>();
+			var clearbutton = Clickable("ClearButton", panel, clear, "OnClearButton").gameObject.AddComponent<TweenAlpha>();
 			clearbutton.enabled = false;
 			Set(clear, "clearbutton", clearbutton);
-			Set(clear, "clearobj", Obj("ClearScreen", panel, false));
+			GameObject screen = Obj("ClearScreen", panel, false);
+			Set(clear, "clearobj", screen);
+			foreach (string button in new[] { "Home", "Select", "Retry", "Next", "Mail" }) Clickable("Clear" + button, screen, clear, "On" + button);
 
 			var text = Add<UITextWindow>("TextWindow", root);
 			GameObject body = Obj("TextBody", text.gameObject, false);
@@ -320,7 +347,8 @@ namespace Example
 			Set(slot, "face", Add<UI2DSprite>("CharaFace", chara.gameObject, false));
 			Set(chara, "charas", new List<CharaSprite> { slot });
 			Set(text, "chara", chara);
-			Set(text, "sendbutton", Sprite<UI2DSprite>("SendButton", body, false).GetComponent<Collider2D>());
+			Set(text, "sendbutton", Clickable("SendButton", body, text, "OnSend", false).GetComponent<Collider2D>());
+			Clickable("TextClose", body, text, "OnClose");
 
 			var card = Add<UICard>("Card", root);
 			Set(card, "selfs", Enumerable.Range(0, 5).Select(i => Add<UI2DSprite>("Card0" + i, card.gameObject)).ToList());
@@ -333,8 +361,8 @@ namespace Example
 			var option = Add<UIAliceOption>("AliceOption", root);
 			Set(option, "colpanel", Obj("ColPanel", option.gameObject, false));
 			Set(option, "panel", Obj("GomadarePanel", option.gameObject, false));
-			Set(option, "gomadare_finish", Button("GomadareFinish", option.gameObject, false));
-			Set(option, "adclose", Button("AdClose", option.gameObject, false));
+			Set(option, "gomadare_finish", Button("GomadareFinish", option.gameObject, option, "OnGomadareFinish", false));
+			Set(option, "adclose", Button("AdClose", option.gameObject, option, "OnAdHide", false));
 		}
 
 		/// <summary>The test room's text data: one dialogue of three lines, and its character.</summary>
@@ -347,7 +375,7 @@ namespace Example
 			var data = new TextDataAsset.TextData { leveltag = "Stage00", calltag = "はじめ" };
 			data.dataobjs.Add(new TextDataAsset.DataObj { text = "ようこそ。", charatag = "アリス", facetag = "笑顔", charaname = "アリス", point = "center" });
 			data.dataobjs.Add(new TextDataAsset.DataObj { text = "扉はしまっている。" });
-			data.dataobjs.Add(new TextDataAsset.DataObj { text = "鍵をさがそう。", charaname = "アリス", sendspeed = 0.1f });
+			data.dataobjs.Add(new TextDataAsset.DataObj { text = "鍵をさがそう。", charaname = "アリス", sendspeed = 0.2f });
 			asset.texts.Add(data);
 			return asset;
 		}

@@ -213,6 +213,8 @@ public class ServicesTests : IDisposable
 		host.Execute("call SpriteGroupTweenAlpha.Play");
 		Assert.InRange(host.Get<SpriteRenderer>("GroupSprite1").color.a, 0f, 0.3f);
 		Assert.Equal("hidden: GroupSprite1 GroupSprite2", host.Execute("wait 0.5"));
+		host.Execute("call SpriteGroupTweenAlpha.Play 2 1 0");
+		Assert.InRange(host.Get<SpriteRenderer>("GroupSprite1").color.a, 0.7f, 0.8f);
 
 		Assert.Equal("shown: 01\nhidden: CameraOption", host.Execute("call CameraOption.SetParams CameraOptions OptionCamera").Replace(Environment.NewLine, "\n"));
 		Assert.Equal(40f, host.Get<CameraOption>("01").FOV);

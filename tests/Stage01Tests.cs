@@ -35,6 +35,10 @@ public class Stage01Tests : StageTest
 		Do("wait 1");
 		Tap("白い箱開け");
 		Assert.Equal(new[] { "アイテムキャンディ" }, Items);
+		Tap("キャンディ");
+		Assert.Equal("アイテムキャンディアップ", Room.GetUpScreen.GetUpName);
+		Tap("キャンディ棒");
+		Assert.Equal("アイテムキャンディ", Room.GetUpScreen.GetUpName);
 		Do(Close, Back);
 
 		Tap("ベースフラッグ");
@@ -121,6 +125,16 @@ public class Stage01Tests : StageTest
 	}
 
 	[Fact]
+	public void AHiddenButtonOrOneWithItsColliderOffTakesNoPress()
+	{
+		Assert.Equal("(no change)", host.Execute("call UIStageClear.OnNext"));
+		BrownDoor();
+		Do("tap 茶色ドアカード取った後", "wait 1");
+		Assert.True(Active("TopHome"));
+		Assert.Equal("(no change)", host.Execute("call UIToolBar.OnHome"));
+	}
+
+	[Fact]
 	public void ReloadingBeforeTheKeyWasGivenGivesItThen()
 	{
 		SaveDataUtility.SetInt("Room01カード", 5);
@@ -132,6 +146,7 @@ public class Stage01Tests : StageTest
 	[Fact]
 	public void LeavingAndLoadingAgainKeepsPuzzlesDoorsItemsCardsAndSize()
 	{
+		Assert.False(Active("BgUpClose"));
 		BrownDoor();
 		TakeCard("tap 茶色ドアカード取った後");
 		Do(Back);
@@ -147,6 +162,7 @@ public class Stage01Tests : StageTest
 		Assert.True(Room.GetUIManager.GetCard[0]);
 		Assert.Equal(new[] { "アイテムナイフ" }, Items);
 		Assert.Equal("茶色ドア", Room.GetBgObj.GetBgName);
+		Assert.True(Active("BgUpClose"));
 		Assert.True(Shown("帽子あげナイフ取った後"));
 		Assert.False(host.Get<SaveDataToObj>("ボタン00").IsColl2D);
 	}

@@ -51,7 +51,8 @@ public class Stage03Tests : StageTest
 		Do(Close, Back);
 		Tap("ベースクローバー", "クローバー草");
 		Use("アイテム虫眼鏡");
-		Tap("クローバー葉");
+		Tap("クローバー葉", "クローバー01");
+		Assert.Equal("アイテムクローバー02", Room.GetUpScreen.GetUpName);
 		Do(Close, Back, Back);
 
 		Tap("ベース箱A", "箱A蓋");
@@ -61,7 +62,8 @@ public class Stage03Tests : StageTest
 		Do("wait 2", "anim 箱Aエフェクト OnEvent");
 		Tap("箱A開");
 		Do(Close, Back);
-		Tap("ベースケーキ", "ケーキテーブル", "テーブルカップへ", "透明カップ取得後");
+		Tap("ベースケーキ", "ケーキテーブル", "テーブルカップへ", "透明カップ取得後", "グラス01");
+		Assert.Equal("アイテムグラス02", Room.GetUpScreen.GetUpName);
 		Do(Close, Back, Back, Back);
 		Tap("ベース皿", "皿奥");
 		Use("アイテムグラス01");

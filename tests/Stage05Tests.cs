@@ -62,9 +62,10 @@ public class Stage05Tests : StageTest
 		Do(Back);
 
 		Tap("ベース右側02", "右側02トランプ");
-		foreach (int k in new[] { 1, 4, 5, 6 }) Tap("トランプマネージャ/" + k);
+		foreach (int k in new[] { 1, 4, 6 }) Tap("トランプマネージャ/" + k);
+		Do("wait 2");
 		Assert.False(Saved("カーテン開き"));
-		Tap("トランプマネージャ/6");
+		Tap("トランプマネージャ/6", "トランプマネージャ/5");
 		Do("wait 2", "anim カーテンエフェクト OnEvent");
 		Tap("カーテン右側02");
 		TakeCard("tap カード03取得後");
@@ -135,10 +136,12 @@ public class Stage05Tests : StageTest
 	[Fact]
 	public void TheDirtCardsCombineAndTheirHalvesDragWithinTheTarget()
 	{
+		OpenGate();
 		Tap("ベース右側01", "カード869右01");
-		Do(Close);
+		Do(Close, Back);
 		Assert.Equal(new[] { "アイテムカード01" }, Items);
-		Do("Room05_02.OnLeftDirtCard", Close);
+		Tap("ベース左側02", "カード869後");
+		Do(Close);
 		Assert.Equal(new[] { "アイテムカード03" }, Items);
 
 		Look("アイテムカード03");
@@ -156,13 +159,19 @@ public class Stage05Tests : StageTest
 		Assert.True(host.Get<SaveDataToObj>("アイテムカード03/カード02").IsColl2D);
 	}
 
-	[Fact]
-	public void ReloadingKeepsTheStateAndGivesAMissingKey()
+	// The flamingo's code opens the gate to the far sides of the room.
+	private void OpenGate()
 	{
 		Tap("ベース左側01", "左側01フラミンゴ");
 		Press("フラミンゴ01マネージャ/0");
 		Press("フラミンゴ01マネージャ/2");
 		Do("wait 1", "anim フラミンゴアニメ OnEvent", "wait 3", Back, Back);
+	}
+
+	[Fact]
+	public void ReloadingKeepsTheStateAndGivesAMissingKey()
+	{
+		OpenGate();
 		Tap("ベース右側02", "右側02トランプ", "トランプマネージャ/1", "トランプマネージャ/4", "トランプマネージャ/5");
 		Do("wait 2");
 		Tap("カーテン右側02", "カーテン裾", "クッキー取得後");

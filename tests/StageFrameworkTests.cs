@@ -67,7 +67,7 @@ public class StageFrameworkTests
 		Assert.False(TestObj.IsRenderer);
 		host.Execute("call UIToolBar.OnUpClose");
 
-		GameObject button = host.Find("BgUpClose");
+		GameObject button = host.Find("TopHome");
 		Vector3 place = button.transform.position;
 		button.transform.position = TestObj.transform.position + new Vector3(0f, 0f, -1f);
 		host.Tap("テスト");

@@ -37,12 +37,13 @@ public class StageUITests
 	}
 
 	[Theory]
-	[InlineData("UIMenu.OnHome", "Home")]
-	[InlineData("UIMenu.OnSelect", "Select")]
-	[InlineData("UIStageClear.OnRetry", "Stage00")]
-	[InlineData("UIStageClear.OnNext", "Stage01")]
-	public void MenuAndClearButtonsLoadTheirScene(string button, string scene)
+	[InlineData("UIToolBar.OnHome", "UIMenu.OnHome", "Home")]
+	[InlineData("UIToolBar.OnHome", "UIMenu.OnSelect", "Select")]
+	[InlineData("UIStageClear.EventStart", "UIStageClear.OnRetry", "Stage00")]
+	[InlineData("UIStageClear.EventStart", "UIStageClear.OnNext", "Stage01")]
+	public void MenuAndClearButtonsLoadTheirScene(string open, string button, string scene)
 	{
+		host.Execute("call " + open);
 		host.Execute("call " + button);
 		Assert.Equal(scene, World.LoadedScenes.First());
 	}
@@ -118,8 +119,7 @@ public class StageUITests
 		Assert.Contains("text: 扉はしまっている。", host.Show());
 		Assert.False(host.Find("CharaImage").activeSelf);
 
-		host.Call("UITextWindow.OnSend");
-		host.Wait(0.25f);
+		host.Execute("call UITextWindow.OnSend");
 		Assert.Contains("text: アリス: 鍵を", host.Show());
 		Assert.DoesNotContain("鍵をさがそう。", host.Show());
 		host.Execute("call UITextWindow.OnSend");
@@ -176,6 +176,7 @@ public class StageUITests
 	{
 		bool back = false;
 		room.GetUIManager.ToolBar.Bottombar.BgUpClose.SetEvent(() => back = true);
+		room.GetUIManager.ToolBar.Bottombar.BgUpClose.SetActive(false, true);
 		host.Execute("call UIToolBar.OnBgUpClose");
 		Assert.True(back);
 

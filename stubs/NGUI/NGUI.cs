@@ -4,11 +4,27 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>A callback, or a public method of a target by name with its arguments, as a
+/// button's onClick list in a scene file holds it.</summary>
 public class EventDelegate
 {
 	public delegate void Callback();
 	public Callback callback;
+	public MonoBehaviour target { get; }
+	public string methodName { get; }
 	public EventDelegate(Callback call) { callback = call; }
+
+	public EventDelegate(MonoBehaviour target, string methodName, params object[] parameters)
+		: this(() => target.GetType().GetMethod(methodName).Invoke(target, parameters))
+	{
+		this.target = target;
+		this.methodName = methodName;
+	}
+
+	public static void Execute(List<EventDelegate> list)
+	{
+		foreach (EventDelegate d in list.ToArray()) d.callback();
+	}
 }
 
 public abstract class UIRect : MonoBehaviour
@@ -53,9 +69,11 @@ public class UIAnchor : MonoBehaviour
 	public void AnchorUpdate() { }
 }
 
-/// <summary>isEnabled turns the button's collider on and off.</summary>
+/// <summary>A click runs onClick; isEnabled turns the button's collider on and off.</summary>
 public class UIButton : MonoBehaviour
 {
+	public List<EventDelegate> onClick = new List<EventDelegate>();
+
 	public bool isEnabled
 	{
 		get { Collider2D c = GetComponent<Collider2D>(); return c == null || c.enabled; }
@@ -118,7 +136,7 @@ public abstract class UITweener : MonoBehaviour
 		if (tweenFactor == (direction > 0 ? 1f : 0f))
 		{
 			enabled = false;
-			foreach (EventDelegate d in onFinished.ToArray()) d.callback();
+			EventDelegate.Execute(onFinished);
 		}
 	}
 
