@@ -62,8 +62,7 @@ namespace Example
 		public static IEnumerable<(GameObject obj, Action press)> Carriers(string type, string method) =>
 			World.Objects.SelectMany(g => g.GetComponents<UIButton>()).Where(b => b.onClick.Any(d => d.target?.GetType().Name == type && d.methodName == method))
 				.Select(b => (b.gameObject, (Action)(() => EventDelegate.Execute(b.onClick))))
-				.Concat(wired.Where(w => w.obj != null && w.handler.Split('.').Last() == method
-					&& (w.handler.Contains('.') ? w.handler.Split('.')[0] : BaseGameManager.Instance?.GetType().Name) == type)
+				.Concat(wired.Where(w => w.obj != null && (w.handler.Contains('.') ? w.handler : BaseGameManager.Instance?.GetType().Name + "." + w.handler) == type + "." + method)
 					.Select(w => (w.obj.gameObject, (Action)w.ev.Invoke)));
 
 		/// <summary>Runs the handler (a method of the room, or Type.Method of a component in the
