@@ -324,7 +324,7 @@ public class InputEventTrigger : MonoBehaviour
 			{
 				if (touch.phase == TouchPhase.Began)
 				{
-					ButtonDown(raycast2d.transform, touch.position);
+					ButtonDown(raycast2d.transform, point);
 				}
 				else if (touch.phase == TouchPhase.Moved)
 				{
@@ -332,7 +332,7 @@ public class InputEventTrigger : MonoBehaviour
 				}
 				else if (touch.phase == TouchPhase.Ended)
 				{
-					ButtonUp(raycast2d.transform, touch.position);
+					ButtonUp(raycast2d.transform, point);
 				}
 			}
 			else

@@ -251,7 +251,7 @@ public class Room01_05 : Room01_QBase {
 		if (!SaveDataUtility.GetBool("ボタン押した", false)) {
 			artbutton.IsRenderer = true;
 			artbutton.Save();
-			room01.EventLock(false);
+			room01.EventLock(true);
 			room01.ItemCheck();
 			SaveDataUtility.SetBool("ボタン押した", true);
 			StartCoroutine(ICageDown());

@@ -309,20 +309,20 @@ public class Room03 : BaseGameManager
 	}
 
 	/// <summary>
-	/// The 4 second wait lets the key effect play before the save flag is set and the key is handed
-	/// over.
+	/// The 4 second wait lets the key effect play before the key is handed over and the save flag
+	/// is set.
 	/// </summary>
 	IEnumerator IKeyFinish()
 	{
 		yield return CoroutineCommon.Wait(4f);
-
-		SaveDataUtility.SetBool("クリア鍵ゲット", true);
 
         GetEffect.OnEventEnd(() =>
         {
             EventLock(false);
 
             GetItem.ItemGet("Item_Key_Room3", "アイテムクリア鍵03", true);
+
+			SaveDataUtility.SetBool("クリア鍵ゲット", true);
 
 			ItemCheck();
         });

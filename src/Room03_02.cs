@@ -135,6 +135,9 @@ public class Room03_02 : Room03_QBase
 			SaveDataUtility.SetBool("カード02ゲット", false);
 		}
 
+		// The button shown by the cake move comes back on reload.
+		if (SaveDataUtility.GetBool("ケーキ移動完了", false)) bg_cakebtn.IsActive = true;
+
 		// Rain objects are not saved individually; they are rebuilt from this flag in both the
 		// normal and shrunken flower views.
 		if (SaveDataUtility.GetBool("雨降り出した", false))
@@ -216,8 +219,8 @@ public class Room03_02 : Room03_QBase
 
 	public void OnCakeBtn()
 	{
-		// The flag is set only after a 0.5s delay, so this guard alone does not block a second tap
-		// during that window; only the input lock does.
+		// The flag is set only once card 2 and the key are saved, so this guard alone does not block
+		// a second tap during the sequence; only the input lock does.
 		if (!SaveDataUtility.GetBool("雨降り出した", false))
 		{
 			cakebtn.IsRenderer = true;
@@ -231,8 +234,6 @@ public class Room03_02 : Room03_QBase
 	IEnumerator IRainStart()
 	{
 		yield return CoroutineCommon.Wait(0.5f);
-
-		SaveDataUtility.SetBool("雨降り出した", true);
 
 		room03.GetUIManager.ToolBar.Bottombar.BgUpClose.SetActive(false, true);
 		room03.GetBgObj.ActiveStage("背景", "フラワー");
@@ -259,6 +260,9 @@ public class Room03_02 : Room03_QBase
 
 		skey.IsActive = true;
 		skey.Save();
+
+		// Saved with card 2 and the key, so a run cut off before them can be started again.
+		SaveDataUtility.SetBool("雨降り出した", true);
 
 		yield return CoroutineCommon.Wait(0.8f);
 

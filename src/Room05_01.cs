@@ -141,10 +141,10 @@ public class Room05_01 : Room05_QBase
             bg_framingo02.IsActive = true;
         }
 
-        // If the king was already tapped, the card fade is replayed and the card is made tappable.
-        // It is saved after a one second wait, presumably so the fade has progressed before the
-        // state is stored.
-        if (SaveDataUtility.GetBool("キングタップ", false))
+        // If the king was already tapped and the card not yet taken, the card fade is replayed and
+        // the card is made tappable. It is saved after a one second wait, presumably so the fade
+        // has progressed before the state is stored.
+        if (SaveDataUtility.GetBool("キングタップ", false) && !SaveDataUtility.GetBool("カード01ゲット", false))
         {
             card01.GetComponent<TweenAlpha>().PlayForward();
             card01.IsColl2D = true;

@@ -26,11 +26,12 @@ public class SA_IdFactory  {
 		}
 	}
 
+	private static readonly System.Random random = new System.Random();
+
 	public static string RandomString {
 		get {
 
 			var chars = "ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789";
-			var random = new System.Random();
 			// Eight characters, each drawn from A–Z and 0–9.
 			var result = new string(Enumerable.Repeat(chars, 8).Select(s =>  s[random.Next(s.Length)]).ToArray());
 

@@ -72,9 +72,8 @@ public class SpriteGroupTweenAlpha : MonoBehaviour
 		for (int i = 0; i < tween_groups.Count; i++)
 		{
 			tween_groups[i].SetColor(startfrom);
-			// Only objects that are already active are touched here; inactive renderers are not
-			// switched on.
-			if (tween_groups[i].gameObject.activeSelf)
+			// Renderers that an earlier fade to zero switched off are switched on again.
+			if (!tween_groups[i].gameObject.activeSelf)
 			{
 				tween_groups[i].SetActive(true);
 			}

@@ -215,6 +215,7 @@ public class ServicesTests : IDisposable
 		Assert.Equal("hidden: GroupSprite1 GroupSprite2", host.Execute("wait 0.5"));
 		host.Execute("call SpriteGroupTweenAlpha.Play 2 1 0");
 		Assert.InRange(host.Get<SpriteRenderer>("GroupSprite1").color.a, 0.7f, 0.8f);
+		Assert.True(host.Find("GroupSprite1").activeSelf);
 
 		Assert.Equal("shown: 01\nhidden: CameraOption", host.Execute("call CameraOption.SetParams CameraOptions OptionCamera").Replace(Environment.NewLine, "\n"));
 		Assert.Equal(40f, host.Get<CameraOption>("01").FOV);

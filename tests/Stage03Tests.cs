@@ -36,6 +36,10 @@ public class Stage03Tests : StageTest
 		Tap("ケーキマネージャ/4", "ケーキマネージャ/8");
 		Do("wait 2", "anim ケーキエフェクト OnEvent");
 		Tap("ケーキボタン/ケーキボタン");
+		// Closed during the rain: the button is back and starts it again.
+		Do("wait 1");
+		Reload();
+		Tap("ベースケーキ", "ケーキ並び替え後", "ケーキボタン/ケーキボタン");
 		Do("wait 4", Back, Back);
 		Tap("ベースフラワー", "小さな鍵");
 		Do(Close);
@@ -114,7 +118,11 @@ public class Stage03Tests : StageTest
 		Size("アイテムボトル02", "ドリンクはい");
 		Tap("小さい背景花", "小さい時芽伸び", "虹かかり");
 		TakeCard("tap 小さい時カード05");
-		KeyEvent();
+		// Closed as soon as the key's flag is saved: the key is held.
+		Do("anim RoomEffect CardToKeyAnimaFinished", "anim RoomEffect GloryAnimaFinished");
+		while (!Saved("クリア鍵ゲット")) Do("wait 0.01");
+		Reload();
+		Assert.Contains("アイテムクリア鍵03", Items);
 		Do(Back, Back, Back);
 
 		Size("アイテムクッキー", "クッキーはい");

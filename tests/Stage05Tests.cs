@@ -172,6 +172,10 @@ public class Stage05Tests : StageTest
 	public void ReloadingKeepsTheStateAndGivesAMissingKey()
 	{
 		OpenGate();
+		Tap("ベース左側02", "左側02チェス", "ピンクキング");
+		Do("wait 5");
+		TakeCard("tap チェス/カード01");
+		Do(Back, Back);
 		Tap("ベース右側02", "右側02トランプ", "トランプマネージャ/1", "トランプマネージャ/4", "トランプマネージャ/5");
 		Do("wait 2");
 		Tap("カーテン右側02", "カーテン裾", "クッキー取得後");
@@ -179,6 +183,8 @@ public class Stage05Tests : StageTest
 		Size("アイテムクッキー", "クッキーはい");
 		SaveDataUtility.SetInt("Room05カード", 5);
 		Reload();
+		Do("wait 1");
+		Assert.False(host.Get<SaveDataToObj>("チェス/カード01").IsColl2D);
 		Assert.True(Saved("カーテン開き"));
 		Assert.True(Active("トランプ正解後"));
 		Assert.Equal("大きい時ベース", Room.GetBgObj.GetBgName);

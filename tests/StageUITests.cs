@@ -34,6 +34,12 @@ public class StageUITests
 		Assert.True(host.Find("Topbar").activeSelf);
 		Assert.True(host.Find("Bottombar").activeSelf);
 		Assert.False(room.GetBgObj.IsColl);
+
+		// During a fade the menu stays shut and the toolbar stays.
+		CameraFade.Start(CameraFade.Mode.Out, 0.5f);
+		host.Execute("call UIToolBar.OnHome");
+		Assert.False(host.Find("MenuBody").activeSelf);
+		Assert.True(host.Find("Topbar").activeSelf);
 	}
 
 	[Theory]
@@ -190,6 +196,8 @@ public class StageUITests
 		Assert.Equal(-1f, axis.x, 3);
 		Assert.Equal(0f, axis.y, 3);
 		Assert.Equal(axis, stick.Axis);
+		stick.JoyStickUp();
+		Assert.Equal(Vector2.zero, stick.Axis);
 	}
 
 	[Fact]

@@ -45,6 +45,7 @@ namespace EscapeSystem
 			public string leveltag;
 			public string calltag;
 			public EventData start = new EventData();
+			public EventData end = new EventData();
 			public List<DataObj> dataobjs = new List<DataObj>();
 		}
 

@@ -167,7 +167,7 @@ namespace UI
 			string[] urls = data.Split ('=') [1].Split ('+');
 
 			textlabel.text = text;
-			openurl = urls [0];
+			openurl = new AdObj (text, urls [0], urls [1]).URL;
 				
 			anima.Play ("ループ開始");
 		}

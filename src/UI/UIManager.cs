@@ -78,11 +78,12 @@ namespace UI
             ToolBar.Bottombar.LeftArrow.SetEvent(manager.StageLeftMove);
             ToolBar.Bottombar.RightArrow.SetEvent(manager.StageRightMove);
             ToolBar.Bottombar.UpClose.SetEvent(manager.UpScreenClose);
-            // Home opens the menu and hides the whole toolbar; the menu's back event restores it.
+            // Home opens the menu and, once it is open, hides the whole toolbar; the menu's back
+            // event restores it.
             ToolBar.Topbar.Home.SetEvent(delegate ()
             {
                 GetMenu.OnMenu();
-                ToolBar.IsToolBarActive(ToolBarType.All, false);
+                if (GetMenu.IsActive) ToolBar.IsToolBarActive(ToolBarType.All, false);
             });
             ToolBar.Topbar.Select.SetEvent(GetStageClear.OnSelect);
 

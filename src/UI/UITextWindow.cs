@@ -259,13 +259,13 @@ namespace UI
 			}
 
 			// 取得されたテキストデータの最後 ウィンドウが消える直前の処理
-			if (textdatas.start.action != null)
+			if (textdatas.end.action != null)
 			{
-				textdatas.start.action.Invoke();
+				textdatas.end.action.Invoke();
 			}
-			if (textdatas.start.ienumerator != null)
+			if (textdatas.end.ienumerator != null)
 			{
-				yield return StartCoroutine(textdatas.start.ienumerator);
+				yield return StartCoroutine(textdatas.end.ienumerator);
 			}
 
 			yield return null;
