@@ -104,9 +104,7 @@ public class BaseCamera : BaseObject
     ///</summary>
     public bool IsFxProUse()
     {
-        bool isactive = false;
-        isactive = false;
-        return isactive;
+        return false;
     }
 
     /// <summary>

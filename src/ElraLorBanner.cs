@@ -47,7 +47,6 @@ public class ElraLorBanner : MonoBehaviour {
 		var right = Screen.width-Mathf.CeilToInt(Screen.width/2 + 160.0f * DeviceInfo.WebDpiRatio);
 		var bottom = Screen.height - Mathf.CeilToInt(50.0f * DeviceInfo.WebDpiRatio);
 		var margin = new AdWebViewSettings.Margin(left, 0, right, bottom);
-		var scale = 1.0f;
 
 		AdDebug.Log("WebViewURL->" + url);
 		string bannerlog = AdExtensions.StringBuild("ElraLorBanner-->Banner ", margin.ToString());

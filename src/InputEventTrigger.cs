@@ -124,7 +124,7 @@ public class InputEventTrigger : MonoBehaviour
 			{
 				if (tapprefab != null)
 				{
-					Transform tap = (Transform)ObjectPool.GetGameObject(tapprefab).transform;
+					Transform tap = ObjectPool.GetGameObject(tapprefab).transform;
 					// The effect keeps its own depth, so only its x and y follow the touch.
 					tappoint.z = tap.position.z;	// 呼び出しサイドでZを合わせる
 					tap.position = tappoint;

@@ -238,11 +238,7 @@ public class Room05_01 : Room05_QBase
         SaveDataUtility.SetBool("カード01ゲット", true);
     }
 
-    /// <summary>
-    /// This uses new rather than override, so only calls made through a Room05_01 reference reach
-    /// this method.
-    /// </summary>
-    new void GomadareFinished()
+    void GomadareFinished()
     {
         if (Singleton<AdInterstitial>.Instance != null)
         { Singleton<AdInterstitial>.Instance.InterstitialShow(); }
