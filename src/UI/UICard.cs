@@ -78,7 +78,7 @@ namespace UI
             {
                 var data = PublicMethod.StringBuild("card", i.ToString("d2"));
                 SaveDataUtility.SetBool(data, false);
-                selfs[i].color = UnityEngine.Color.gray;
+                selfs[i].color = Color.gray;
             }
         }
     }
